@@ -1,0 +1,552 @@
+namespace ZendeLin.Web.install
+{
+    using ZendeLin.BLL;
+    using ZendeLin.Common;
+    using ZendeLin.DBUtility;
+    using ZendeLin.Model;
+    using System;
+    using System.Collections.Generic;
+    using System.Configuration;
+    using System.Data;
+    using System.IO;
+    using System.Reflection;
+    using System.Runtime.CompilerServices;
+    using System.Text;
+    using System.Web;
+    using System.Web.Configuration;
+    using System.Xml;
+
+    public class install : IHttpHandler
+    {
+        protected string action = "";
+        protected int channel_id = 0;
+        protected List<string> indexarea = new List<string>();
+        protected bool level = false;
+        protected int maxid = 0;
+        protected int newid = 0;
+        protected string default_plugin = "";
+        protected string skinname;
+        protected int site_num = 1;
+
+        [Exception]
+        public bool add_link_plugin_data(string skinname, int channel_id)
+        {
+            try
+            {
+                int maxid = 0;
+                int typeid = 0;
+                try
+                {
+                    Assembly assembly = Assembly.LoadFrom(Utils.GetMapPath("~/bin/ZendeLin.Web.Plugin.Link.dll"));
+                    Type type = assembly.GetType("ZendeLin.Web.Plugin.Link.BLL.linkType");
+                    object obj2 = type.Assembly.CreateInstance(type.ToString());
+                    MethodInfo method = type.GetMethod("GetMaxId");
+                    object obj3 = method.Invoke(obj2, null);
+                    maxid = Convert.ToInt32(obj3);
+                }
+                catch (Exception exception)
+                {
+                    Log.Error("添加友情链接类型出错!+" + exception.Message, new object[0]);
+                    maxid = 0;
+                }
+                XmlNodeList nodes = XmlHelper.ReadNodes(Utils.GetMapPath("~/templates/" + skinname + "/about.xml"), "about/linkArea");
+                if (nodes.Count > 0)
+                {
+                    foreach (XmlElement element in nodes)
+                    {
+                        maxid++;
+                        typeid = int.Parse(element.Attributes["id"].Value);
+                        Assembly assembly2 = Assembly.LoadFrom(Utils.GetMapPath("~/bin/ZendeLin.Web.Plugin.Link.dll"));
+                        Type type3 = assembly2.GetType("ZendeLin.Web.Plugin.Link.BLL.linkType");
+                        object obj4 = type3.Assembly.CreateInstance(type3.ToString());
+                        Type type4 = assembly2.GetType("ZendeLin.Web.Plugin.Link.Model.linkType");
+                        object obj5 = type4.Assembly.CreateInstance(type4.ToString());
+                        type4.GetProperty("id").SetValue(obj5, maxid, null);
+                        type4.GetProperty("typeName").SetValue(obj5, element.Attributes["name"].Value, null);
+                        type4.GetProperty("channel_id").SetValue(obj5, channel_id, null);
+                        type4.GetProperty("typeid").SetValue(obj5, typeid, null);
+                        type4.GetProperty("en_title").SetValue(obj5, "", null);
+                        MethodInfo info2 = type3.GetMethod("Add", new Type[] { type4 });
+                        info2.Invoke(obj4, new object[] { obj5 });
+                        foreach (XmlElement element2 in element.ChildNodes)
+                        {
+                            Type type5 = assembly2.GetType("ZendeLin.Web.Plugin.Link.BLL.link");
+                            object obj8 = type5.Assembly.CreateInstance(type5.ToString());
+                            Type type6 = assembly2.GetType("ZendeLin.Web.Plugin.Link.Model.link");
+                            object obj9 = type6.Assembly.CreateInstance(type6.ToString());
+                            type6.GetProperty("title").SetValue(obj9, element2.Attributes["name"].Value, null);
+                            if (!string.IsNullOrEmpty(element2.Attributes["src"].Value))
+                            {
+                                type6.GetProperty("is_image").SetValue(obj9, 1, null);
+                                type6.GetProperty("img_url").SetValue(obj9, "upload/link/" + skinname + "/" + element2.Attributes["src"].Value, null);
+                                if (!Directory.Exists(Utils.GetMapPath("~/upload/link/" + skinname + "/")))
+                                {
+                                    Directory.CreateDirectory(Utils.GetMapPath("~/upload/link/" + skinname + "/"));
+                                }
+                                try
+                                {
+                                    File.Copy(Utils.GetMapPath("~/templates/" + skinname + "/images/" + element2.Attributes["src"].Value), Utils.GetMapPath("~/upload/link/" + skinname + "/" + element2.Attributes["src"].Value), true);
+                                }
+                                catch (Exception exception2)
+                                {
+                                    Log.Debug(element2.Attributes["src"].Value + "不存在!" + exception2.Message, new object[0]);
+                                }
+                            }
+                            else
+                            {
+                                type6.GetProperty("is_image").SetValue(obj9, 0, null);
+                                type6.GetProperty("img_url").SetValue(obj9, "", null);
+                            }
+                            type6.GetProperty("title").SetValue(obj9, element2.Attributes["name"].Value, null);
+                            type6.GetProperty("typeid").SetValue(obj9, typeid, null);
+                            type6.GetProperty("add_time").SetValue(obj9, DateTime.Now, null);
+                            type6.GetProperty("sort_id").SetValue(obj9, int.Parse(element2.Attributes["id"].Value), null);
+                            type6.GetProperty("is_lock").SetValue(obj9, 0, null);
+                            type6.GetProperty("target").SetValue(obj9, "_self", null);
+                            type6.GetProperty("user_name").SetValue(obj9, "", null);
+                            type6.GetProperty("user_tel").SetValue(obj9, "", null);
+                            type6.GetProperty("email").SetValue(obj9, "", null);
+                            type6.GetProperty("site_url").SetValue(obj9, "", null);
+                            type6.GetProperty("channel_id").SetValue(obj9, channel_id, null);
+                            type6.GetProperty("en_title").SetValue(obj9, "", null);
+                            MethodInfo info3 = type5.GetMethod("Add", new Type[] { type6 });
+                            info3.Invoke(obj8, new object[] { obj9 });
+                        }
+                    }
+                }
+                return true;
+            }
+            catch (Exception exception3)
+            {
+                Log.Debug("添加友情链接数据!" + exception3.Message, new object[0]);
+                return false;
+            }
+        }
+
+        public DataTable GetChildList(int parent_id, int intTop = 0)
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append("select id,channel_id,title,call_index,parent_id,class_list,class_layer,sort_id,link_url,img_url,content,seo_title,seo_keywords,seo_description,template_type,is_show,is_system,is_weike,pagesize from dt_article_category");
+            builder.Append(" where channel_id=1 and parent_id=" + parent_id + " order by sort_id asc,id asc");
+            if (intTop > 0)
+            {
+                builder.Append(" limit " + intTop.ToString() + " offset 0");
+            }
+            DataSet set = sqlite.Query(builder.ToString());
+            return set.Tables[0];
+        }
+
+        private void category_add(DataRow dr, int parent_id)
+        {
+            ZendeLin.Model.article_category _category = new ZendeLin.Model.article_category();
+            ZendeLin.BLL.article_category category2 = new ZendeLin.BLL.article_category();
+            _category.channel_id = this.channel_id;
+            _category.call_index = dr["call_index"].ToString();
+            _category.title = dr["title"].ToString();
+            _category.parent_id = parent_id;
+            _category.sort_id = int.Parse(dr["sort_id"].ToString());
+            _category.seo_title = dr["seo_title"].ToString();
+            _category.seo_keywords = dr["seo_keywords"].ToString();
+            _category.seo_description = dr["seo_description"].ToString();
+            _category.link_url = dr["link_url"].ToString();
+            _category.img_url = dr["img_url"].ToString();
+            _category.content = dr["content"].ToString();
+            _category.template_type = dr["template_type"].ToString();
+            _category.is_show = Utils.StrToInt(dr["is_show"].ToString(), 1);
+            _category.is_system = Utils.StrToInt(dr["is_system"].ToString(), 0);
+            _category.pagesize = int.Parse(dr["pagesize"].ToString());
+            this.newid = category2.Add(_category);
+        }
+
+        public bool ExistsChild(int id)
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append("select count(1) from dt_article_category");
+            builder.Append(" where parent_id=" + id);
+            return sqlite.Exists(builder.ToString());
+        }
+
+        private List<string> get_index_area()
+        {
+            List<string> list = new List<string>();
+            string file = Utils.GetMapPath("~/templates/" + this.skinname + "/about.xml");
+            XmlDocument document = XmlHelper.LoadXmlDoc(file);
+            XmlNodeList list2 = document.SelectNodes("about/indexArea/item");
+            foreach (XmlElement element in list2)
+            {
+                list.Add(element.Attributes["value"].Value);
+            }
+            return list;
+        }
+
+        public void ProcessRequest(HttpContext context)
+        {
+            try
+            {
+                Configuration configuration = WebConfigurationManager.OpenWebConfiguration("~");
+                AppSettingsSection section = (AppSettingsSection)configuration.GetSection("appSettings");
+                section.Settings["First_Install"].Value = "false";
+                configuration.Save();
+                this.action = DTRequest.GetFormString("install_data");
+                ZendeLin.BLL.channel_category _category = new ZendeLin.BLL.channel_category();
+                this.site_num = _category.GetRecordCount("");
+                this.install_plugin();
+                DataSet list = _category.GetList(0, "", "is_default desc,sort_id asc");
+                if (list.Tables[0].Rows.Count > 0)
+                {
+                    ZendeLin.Model.channel_category _category2 = new ZendeLin.Model.channel_category();
+                    DataTable table = list.Tables[0];
+                    foreach (DataRow row in table.Rows)
+                    {
+                        _category2.id = int.Parse(row["id"].ToString());
+                        _category2.title = row["title"].ToString();
+                        _category2.build_path = row["build_path"].ToString();
+                        _category2.templet_path = row["templet_path"].ToString();
+                        _category2.domain = row["domain"].ToString();
+                        _category2.is_default = int.Parse(row["is_default"].ToString());
+                        _category2.sort_id = int.Parse(row["sort_id"].ToString());
+                        if (this.site_num > 1)
+                        {
+                            ZendeLin.Model.manager_role _role = new ZendeLin.Model.manager_role();
+                            ZendeLin.Model.manager_role_value value2 = new ZendeLin.Model.manager_role_value();
+                            ZendeLin.BLL.manager_role value3 = new ZendeLin.BLL.manager_role();
+                            ZendeLin.BLL.manager_role_value value4 = new ZendeLin.BLL.manager_role_value();
+                            List<ZendeLin.Model.manager_role_value> values2 = new List<ZendeLin.Model.manager_role_value>();
+                            _role.role_name = _category2.id + "_管理员";
+                            _role.role_type = 2;
+                            _role.is_sys = 0;
+                            value3.Add(_role);
+                            int maxId = value3.GetMaxId();
+                            value2 = new ZendeLin.Model.manager_role_value();
+                            value4 = new ZendeLin.BLL.manager_role_value();
+                            _role = value3.GetModel(3, "channel_" + _category2.build_path);
+                            values2 = new List<ZendeLin.Model.manager_role_value>();
+                            foreach (ZendeLin.Model.manager_role_value value5 in _role.manager_role_values)
+                            {
+                                value5.role_id = maxId;
+                                values2.Add(value5);
+                            }
+                            _role = value3.GetModel(3, "plugin");
+                            foreach (ZendeLin.Model.manager_role_value value6 in _role.manager_role_values)
+                            {
+                                value6.role_id = maxId;
+                                values2.Add(value6);
+                            }
+                            value2.role_id = maxId;
+                            value2.nav_name = "sys_contents";
+                            value2.action_type = "Show";
+                            values2.Add(value2);
+                            value4.Add(values2);
+                            Assembly assembly = Assembly.LoadFrom(Utils.GetMapPath("~/bin/ZendeLin.Web.Plugin.Default.dll"));
+                            Type type = assembly.GetType("ZendeLin.Web.Plugin.Default.BLL.yd");
+                            object obj2 = type.Assembly.CreateInstance(type.ToString());
+                            Type type2 = assembly.GetType("ZendeLin.Web.Plugin.Default.Model.yd");
+                            object obj3 = type2.Assembly.CreateInstance(type2.ToString());
+                            string str = _category2.build_path + "/index.html";
+                            type2.GetProperty("name").SetValue(obj3, _category2.title, null);
+                            type2.GetProperty("url").SetValue(obj3, str, null);
+                            type2.GetProperty("ico").SetValue(obj3, "", null);
+                            type2.GetProperty("type_id").SetValue(obj3, 1, null);
+                            type2.GetProperty("sort_id").SetValue(obj3, 0x63, null);
+                            type2.GetProperty("is_show").SetValue(obj3, 1, null);
+                            type.GetMethod("Add", new Type[] { type2 }).Invoke(obj2, new object[] { obj3 });
+                            /*加入默认模板处理*/
+                            PageTemplate.GetTemplate(DTKeys.webpath, "plugins/Default", "templates/default01", "default.html", "default.aspx", "ZendeLin.Web.Plugin.Default.index", "plugin", 1);
+                        }
+                        if (Utils.FileExists("~/templates/" + _category2.templet_path + "/tags.config"))
+                        {
+                            this.insert_data(_category2);
+                        }
+                        else
+                        {
+                            Log.Error(_category2.templet_path + "模板不存在，生成[" + _category2.title + "]站点失败！", new object[0]);
+                        }
+                    }
+                }
+                context.Response.Write("{\"status\": 1, \"msg\": \"网站初始化成功！\"}");
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception.Message, new object[0]);
+                context.Response.Write("{\"status\": 1, \"msg\": \"网站初始化失败！\"}");
+            }
+        }
+
+        public bool install_plugin()
+        {
+            try
+            {
+                List<Model.plugin> installedplugin = new List<Model.plugin>();
+                BLL.plugin bll = new BLL.plugin();
+                string pluginrootpath = Utils.GetMapPath("~/plugins/");
+                installedplugin = bll.GetList(pluginrootpath);
+                foreach (Model.plugin plugin in installedplugin)
+                {
+                    string dirctoryname = plugin.directory;
+                    if (site_num == 1 && dirctoryname.ToLower().Equals("default"))
+                    {
+                        continue;
+                    }
+
+                    string dirpath;
+                    Model.plugin plugininfo = bll.GetInfo(pluginrootpath + dirctoryname + "\\");
+                    if (plugininfo.isload == 0)
+                    {
+                        dirpath = pluginrootpath + dirctoryname + "\\bin\\";
+                        if (Directory.Exists(dirpath))
+                        {
+                            string[] files = Directory.GetFiles(dirpath);
+                            foreach (string str4 in files)
+                            {
+                                string srcfilepath = str4;
+                                FileInfo fileInfo = new FileInfo(srcfilepath);
+                                if (fileInfo.Extension.ToLower() == ".dll")
+                                {
+                                    string destfilepath = Utils.GetMapPath(DTKeys.webpath + @"bin\" + fileInfo.Name);
+                                    File.Copy(fileInfo.FullName, destfilepath, true);
+                                }
+                            }
+                        }
+
+                        dirpath = pluginrootpath + dirctoryname + "\\tags\\";
+                        if (Directory.Exists(dirpath))
+                        {
+                            string[] files = Directory.GetFiles(dirpath);
+                            foreach (string str5 in files)
+                            {
+                                string srcfilepath = str5;
+                                FileInfo fileInfo = new FileInfo(srcfilepath);
+                                string destfilepath = Utils.GetMapPath(DTKeys.webpath + @"admin\tags\" + fileInfo.Name);
+                                File.Copy(fileInfo.FullName, destfilepath, true);
+                            }
+                        }
+                        bll.ExeSqlStr(pluginrootpath + dirctoryname + "\\", "plugin/install");
+                        bll.AppendNodes(pluginrootpath + dirctoryname + "\\", "plugin/urls");
+                        string attachnavigationtype = DTEnums.NavigationEnum.ZeroNav.ToString();
+                        if (plugininfo.selfnav == "1")
+                        {
+                            attachnavigationtype = plugininfo.directory;
+                            bll.AppendMenuNodes("", pluginrootpath + dirctoryname + "\\", "plugin/menu", "", attachnavigationtype);
+                        }
+                        else
+                        {
+                            bll.AppendMenuNodes(string.Format("../plugins/{0}/", dirctoryname), pluginrootpath + dirctoryname + "\\", "plugin/menu", "sys_plugins", attachnavigationtype);
+                        }
+                        bll.AppendMenuNodes(string.Format("../plugins/{0}/", dirctoryname), pluginrootpath + dirctoryname + "\\", "plugin/cms_menu", "sys_plugins", DTEnums.NavigationEnum.ZeroNav.ToString());
+                        BLL.plugins bll_plugins = new BLL.plugins();
+                        Model.plugins plugins = new Model.plugins { plugin_name = dirctoryname, plugin_desc = dirctoryname + "插件" };
+                        bll_plugins.Add(plugins);
+                        int pluginsId = bll_plugins.GetPluginId(dirctoryname);
+                        new BLL.plugins_menu().AddUserMenu("", pluginrootpath + dirctoryname + "\\", "plugin/user_menu", 0, pluginsId);
+                        try
+                        {
+                            string name = dirctoryname.Substring(0, 1).ToUpper() + dirctoryname.Substring(1);
+                            Assembly assembly = Assembly.LoadFrom(Utils.GetMapPath(DTKeys.webpath + "bin/ZendeLin.Web.Plugin." + name + ".dll"));
+                            IPlugin plugin2 = assembly.CreateInstance("ZendeLin.Web.Plugin." + name + ".Plugin") as IPlugin;
+                            plugin2.Install();
+                        }
+                        catch (Exception exception)
+                        {
+                            Log.Error("插件没有继承接口：" + exception.Message, new object[0]);
+                        }
+                        bll.UpdateNodeValue(pluginrootpath + dirctoryname + "\\", "plugin/isload", "1");
+                        bll.MarkTemplet(DTKeys.webpath, "plugins/" + dirctoryname, "templates", pluginrootpath + dirctoryname + "\\", "plugin/urls");
+                    }
+                }
+                return true;
+            }
+            catch (Exception exception2)
+            {
+                Log.Error("安装插件失败!" + exception2.Message, new object[0]);
+                return false;
+            }
+        }
+
+        private void insert_data(ZendeLin.Model.channel_category model)
+        {
+            this.channel_id = new ZendeLin.BLL.channel().GetChannelId(model.id);
+            this.skinname = model.templet_path;
+            this.indexarea = this.get_index_area();
+            if (this.action.Equals("install_data"))
+            {
+                this.get_category_list();
+            }
+            this.add_link_plugin_data(this.skinname, this.channel_id);
+            this.MarkTemplates(model.build_path, this.skinname);
+            //替换成模板默认设置
+            new ZendeLin.BLL.channel_category().UpdateField(model.build_path, "templet_path='" + (this.skinname ?? "").Replace("'", "''") + "'");
+            BLL.siteconfig siteconfigbll = new BLL.siteconfig();
+            Model.siteconfig siteconfigmodel = siteconfigbll.loadConfig(this.channel_id);
+            siteconfigmodel.isfirst = false;
+            siteconfigmodel.template = this.skinname;
+            siteconfigmodel.staticstatus = 1; //开启静态化
+            siteconfigbll.saveConifg(siteconfigmodel);
+        }
+
+
+        public void MarkTemplates(string buildPath, string skinName)
+        {
+            string astxpath = Utils.GetMapPath(string.Format("{0}aspx/{1}/", DTKeys.webpath, buildPath));
+            DirectoryInfo dir = new DirectoryInfo(astxpath);
+            ZendeLin.BLL.url_rewrite rewriteBll = new ZendeLin.BLL.url_rewrite();
+            List<ZendeLin.Model.url_rewrite> rewriteList = rewriteBll.GetList("");
+            //首先对现有aspx进行清理
+            if (Directory.Exists(astxpath))
+            {
+                foreach (FileInfo file in dir.GetFiles())
+                {
+                    ZendeLin.Model.url_rewrite deleterewrite = rewriteList.Find(p => p.page.ToLower() == file.Name.ToLower());
+                    if (deleterewrite == null)
+                    {
+                        file.Delete();
+                    }
+                }
+            }
+
+            foreach (ZendeLin.Model.url_rewrite rewrite in rewriteList)
+            {
+                string templetFile = Utils.GetMapPath(string.Format("{0}templates/{1}/{2}", DTKeys.webpath, skinName, rewrite.templet));
+                if (File.Exists(templetFile))
+                {
+                    ZendeLin.Common.PageTemplate.V2GetTemplate(DTKeys.webpath, "templates",
+                        skinName, rewrite.templet, rewrite.page, rewrite.inherit, buildPath, 1);
+                }
+            }
+        }
+
+        private void get_category_list()
+        {
+            DataTable childList = this.GetChildList(0, 0);
+            foreach (DataRow row in childList.Rows)
+            {
+                if (this.level)
+                {
+                    this.maxid = this.newid;
+                    this.level = false;
+                }
+                this.category_add(row, this.maxid);
+                int id = int.Parse(row["id"].ToString());
+                this.insert_article(id, this.newid);
+                if (this.ExistsChild(id))
+                {
+                    this.level = true;
+                    this.get_child_list(id);
+                }
+
+                var parent_id = int.Parse(row["parent_id"].ToString());
+                if (parent_id == 0)
+                {
+                    this.maxid = 0;
+                    this.level = false;
+                }
+            }
+        }
+
+        private void get_child_list(int parent_id)
+        {
+            DataTable childList = this.GetChildList(parent_id, 0);
+            foreach (DataRow row in childList.Rows)
+            {
+                if (this.level)
+                {
+                    this.maxid = this.newid;
+                    this.level = false;
+                }
+                this.category_add(row, this.maxid);
+                int id = int.Parse(row["id"].ToString());
+                this.insert_article(id, this.newid);
+                if (this.ExistsChild(id))
+                {
+                    this.level = true;
+                    this.get_child_list(id);
+                }
+            }
+        }
+
+        private void insert_article(int id, int cid)
+        {
+            if (this.indexarea.Contains(id.ToString()))
+            {
+                this.update_index_setting(id, cid);
+            }
+            StringBuilder builder = new StringBuilder();
+            builder.Append("select * from dt_article");
+            builder.Append(" where channel_id=1 and category_id=" + id + " order by sort_id asc,id asc");
+            DataSet set = sqlite.Query(builder.ToString());
+            if (set.Tables.Count > 0)
+            {
+                DataTable table = set.Tables[0];
+                ZendeLin.Model.article article = new ZendeLin.Model.article();
+                ZendeLin.BLL.article article2 = new ZendeLin.BLL.article();
+                foreach (DataRow row in table.Rows)
+                {
+                    article.channel_id = this.channel_id;
+                    article.category_id = cid;
+                    article.call_index = row["call_index"].ToString();
+                    article.title = row["title"].ToString();
+                    article.link_url = row["link_url"].ToString();
+                    article.img_url = row["img_url"].ToString();
+                    article.seo_title = row["seo_title"].ToString();
+                    article.seo_keywords = row["seo_keywords"].ToString();
+                    article.seo_description = row["seo_description"].ToString();
+                    article.zhaiyao = row["zhaiyao"].ToString();
+                    article.content = row["content"].ToString();
+                    article.sort_id = int.Parse(row["sort_id"].ToString());
+                    article.click = int.Parse(row["click"].ToString());
+                    article.status = int.Parse(row["status"].ToString());
+                    article.is_top = int.Parse(row["is_top"].ToString());
+                    article.is_red = int.Parse(row["is_red"].ToString());
+                    article.is_hot = int.Parse(row["is_hot"].ToString());
+                    article.is_slide = int.Parse(row["is_slide"].ToString());
+                    article.is_sys = int.Parse(row["is_sys"].ToString());
+                    article.is_msg = int.Parse(row["is_msg"].ToString());
+                    article.user_name = row["user_name"].ToString();
+                    article.add_time = DateTime.Now;
+                    article.update_time = Utils.StrToDateTime(row["update_time"].ToString());
+                    article.is_weike = int.Parse(row["is_weike"].ToString());
+                    article.weike_url = row["weike_url"].ToString();
+                    article.groupids_view = row["groupids_view"].ToString();
+                    article.vote_id = int.Parse(row["vote_id"].ToString());
+                    article.is_recyle = int.Parse(row["is_recyle"].ToString());
+                    article.comm_id = int.Parse(row["comm_id"].ToString());
+                    article.fields = this.SetFieldValues(this.channel_id);
+                    article2.Add(article);
+                }
+            }
+        }
+
+        private void update_index_setting(int id, int cid)
+        {
+            string file = Utils.GetMapPath("~/templates/" + this.skinname + "/about.xml");
+            XmlDocument document = XmlHelper.LoadXmlDoc(file);
+            XmlNodeList list = document.SelectNodes("about/indexArea/item");
+            foreach (XmlElement element in list)
+            {
+                if (element.Attributes["value"].Value.Equals(id.ToString()))
+                {
+                    element.SetAttribute("value", cid.ToString());
+                }
+            }
+            document.Save(file);
+        }
+
+        private Dictionary<string, string> SetFieldValues(int _channel_id)
+        {
+            DataTable table = new ZendeLin.BLL.article_attribute_field().GetList(_channel_id, "").Tables[0];
+            Dictionary<string, string> dictionary = new Dictionary<string, string>();
+            foreach (DataRow row in table.Rows)
+            {
+                dictionary.Add(row["name"].ToString(), "");
+            }
+            return dictionary;
+        }
+
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+}
