@@ -1,5 +1,6 @@
 using NLog;
 using PostSharp.Aspects;
+using PostSharp.Aspects.Dependencies;
 using PostSharp.Extensibility;
 using System;
 using System.Text;

@@ -9,14 +9,9 @@ using System.Collections.Generic;
 
 namespace ZendeLin.Web.evrotor
 {
-    public class Shenfen : System.Web.UI.UserControl
+    public partial class Shenfen : System.Web.UI.UserControl
     {
         protected System.Web.UI.WebControls.DropDownList ddlShenfen;
-
-        protected void Page_Load(object sender, EventArgs e)
-        {
-
-        }
 
         public Dictionary<int, string> GetPxdx()
         {
@@ -32,27 +27,6 @@ namespace ZendeLin.Web.evrotor
 
             return dicInfo;
 
-        }
-
-        public int SelectValue
-        {
-            get
-            {
-                int pagesize = 0;
-                int.TryParse(this.ddlShenfen.SelectedValue, out pagesize);
-                return pagesize;
-            }
-            set
-            {
-                try
-                {
-                    this.ddlShenfen.SelectedValue = value.ToString();
-                }
-                catch
-                {
-                    this.ddlShenfen.SelectedIndex = 0;
-                }
-            }
         }
 
       

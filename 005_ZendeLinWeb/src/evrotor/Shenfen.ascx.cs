@@ -27,13 +27,13 @@ namespace ZendeLin.Web.evrotor
         {
             get
             {
-                return Convert.ToInt32(ddlSf.SelectedValue);
+                return Convert.ToInt32(ddlShenfen.SelectedValue);
             }
             set
             {
                 try
                 {
-                    ddlSf.SelectedValue = value.ToString();
+                    ddlShenfen.SelectedValue = value.ToString();
                 }
                 catch { }
             }
