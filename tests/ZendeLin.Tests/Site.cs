@@ -78,6 +78,23 @@ namespace ZendeLin.Tests
 
         public Browser Browser() => new Browser(BaseUrl);
 
+        /// <summary>a browser signed in at admin/login.aspx (the seeded administrator by default)</summary>
+        public Browser Admin(string user = "admin", string password = "admin888")
+        {
+            var b = Browser();
+            b.Get("admin/login.aspx");
+            b.Click("btnSubmit", new Dictionary<string, string> { { "txtUserName", user }, { "txtPassword", password } });
+            return b;
+        }
+
+        /// <summary>adds a manager with the given role; returns its id</summary>
+        public int AddManager(string user, string password, int roleId, int isLock = 0)
+        {
+            Exec("insert into dt_manager(role_id,role_type,user_name,password,salt,is_lock) values (@p0,2,@p1,@p2,'SALT01',@p3)",
+                roleId, user, Common.DESEncrypt.Encrypt(password, "SALT01"), isLock);
+            return Convert.ToInt32(Scalar("select id from dt_manager where user_name=@p0", user));
+        }
+
         public void Dispose()
         {
             try
@@ -178,7 +195,7 @@ namespace ZendeLin.Tests
         public string PostBack(string target, IDictionary<string, string> fields = null, bool isButton = false)
         {
             var form = FormFields(Html);
-            if (fields != null) foreach (var kv in fields) form[kv.Key] = kv.Value;
+            if (fields != null) foreach (var kv in fields) { if (kv.Value == null) form.Remove(kv.Key); else form[kv.Key] = kv.Value; }
             if (isButton)
             {
                 form["__EVENTTARGET"] = "";

@@ -7,9 +7,49 @@ namespace ZendeLin.DALFactory
     /// </summary>
     public static class GetDB
     {
+        public static Imanager Createmanager()
+        {
+            return new ZendeLin.DAL.manager();
+        }
+
+        public static Imanager_role Createmanager_role()
+        {
+            return new ZendeLin.DAL.manager_role();
+        }
+
         public static Imanager_role_value Createmanager_role_value()
         {
             return new ZendeLin.DAL.manager_role_value();
+        }
+
+        public static Imanager_category Createmanager_category()
+        {
+            return new ZendeLin.DAL.manager_category();
+        }
+
+        public static Imanager_log Createmanager_log()
+        {
+            return new ZendeLin.DAL.manager_log();
+        }
+
+        public static Ichannel_category Createchannel_category()
+        {
+            return new ZendeLin.DAL.channel_category();
+        }
+
+        public static Ichannel Createchannel()
+        {
+            return new ZendeLin.DAL.channel();
+        }
+
+        public static Iarticle_category Createarticle_category()
+        {
+            return new ZendeLin.DAL.article_category();
+        }
+
+        public static Isiteconfig Createsiteconfig()
+        {
+            return new ZendeLin.DAL.siteconfig();
         }
     }
 }

@@ -97,3 +97,39 @@ CREATE TABLE dt_article_category (
 INSERT INTO dt_channel_category (id, title, build_path, templet_path, domain, is_default, sort_id) VALUES (1, '默认站点', 'main', 'default', '', 1, 99);
 INSERT INTO dt_channel (id, category_id, name, title, sort_id) VALUES (1, 1, 'main', '课程频道', 99);
 INSERT INTO dt_channel (id, category_id, name, title, sort_id) VALUES (12, 0, 'area', '地区', 99);
+
+-- 管理角色：1超级管理员 2站点管理员 3会员(机构注册所得)
+INSERT INTO dt_manager_role (id, role_name, role_type, is_sys) VALUES (1, '超级管理员', 1, 1);
+INSERT INTO dt_manager_role (id, role_name, role_type, is_sys) VALUES (2, '站点管理员', 2, 1);
+INSERT INTO dt_manager_role (id, role_name, role_type, is_sys) VALUES (3, '会员', 2, 1);
+INSERT INTO dt_manager_role_value (role_id, nav_name, action_type) VALUES
+  (2, 'manager_list', 'View'), (2, 'manager_list', 'Setup'),
+  (2, 'channel_main_list', 'View'), (2, 'channel_main_list', 'Edit'), (2, 'channel_main_list', 'Delete'),
+  (2, 'channel_main_index_setting', 'View'),
+  (2, 'weike_category', 'View'), (2, 'weike_category', 'Edit'), (2, 'weike_category', 'Delete'),
+  (2, 'app_tag_list', 'View'), (2, 'app_tag_list', 'Delete'),
+  (3, 'channel_main_list', 'View'), (3, 'channel_main_list', 'Edit'), (3, 'channel_main_list', 'Delete'),
+  (3, 'weike_category', 'View');
+-- 超级管理员 admin，密码 admin888(DES加密，密钥为salt)
+INSERT INTO dt_manager (id, role_id, role_type, user_name, password, salt, real_name, is_lock)
+  VALUES (1, 1, 1, 'admin', '67444A3C7F519DD6066C2874093F1852', '87A8C2', '超级管理员', 0);
+
+-- 地区(频道12)：国家、省、市、区县、街道
+INSERT INTO dt_article_category (id, channel_id, title, parent_id, class_list, class_layer, sort_id) VALUES
+  (1001, 12, '中国', 0, ',1001,', 1, 1),
+  (1002, 12, '广东省', 1001, ',1001,1002,', 2, 1),
+  (1003, 12, '广州市', 1002, ',1001,1002,1003,', 3, 1),
+  (1004, 12, '天河区', 1003, ',1001,1002,1003,1004,', 4, 1),
+  (1005, 12, '石牌街道', 1004, ',1001,1002,1003,1004,1005,', 5, 1),
+  (1006, 12, '越秀区', 1003, ',1001,1002,1003,1006,', 4, 2),
+  (1007, 12, '深圳市', 1002, ',1001,1002,1007,', 3, 2),
+  (1008, 12, '南山区', 1007, ',1001,1002,1007,1008,', 4, 1),
+  (1009, 12, '北京市', 1001, ',1001,1009,', 2, 2),
+  (1010, 12, '北京市辖区', 1009, ',1001,1009,1010,', 3, 1),
+  (1011, 12, '海淀区', 1010, ',1001,1009,1010,1011,', 4, 1),
+  (1012, 12, '美国', 0, ',1012,', 1, 2),
+  (1013, 12, '加利福尼亚州', 1012, ',1012,1013,', 2, 1),
+  (1014, 12, '洛杉矶', 1013, ',1012,1013,1014,', 3, 1),
+  (1015, 12, '日本', 0, ',1015,', 1, 3),
+  (1016, 12, '东京都', 1015, ',1015,1016,', 2, 1),
+  (1017, 12, '新宿区', 1016, ',1015,1016,1017,', 3, 1);

@@ -1,0 +1,56 @@
+using System;
+using System.Data;
+using System.Text;
+using ZendeLin.DBUtility;
+using ZendeLin.IDAL;
+
+namespace ZendeLin.DAL
+{
+    /// <summary>
+    /// 数据访问类:channel_category(站点)
+    /// </summary>
+    public class channel_category : Ichannel_category
+    {
+        /// <summary>
+        /// 得到默认站点
+        /// </summary>
+        public ZendeLin.Model.channel_category GetModel()
+        {
+            DataTable dt = GetList(1, "", "is_default desc,sort_id asc,id asc").Tables[0];
+            if (dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = dt.Rows[0];
+            return new ZendeLin.Model.channel_category
+            {
+                id = Convert.ToInt32(row["id"]),
+                title = row["title"].ToString(),
+                build_path = row["build_path"].ToString(),
+                templet_path = row["templet_path"].ToString(),
+                domain = row["domain"].ToString(),
+                is_default = Convert.ToInt32(row["is_default"]),
+                sort_id = Convert.ToInt32(row["sort_id"])
+            };
+        }
+
+        /// <summary>
+        /// 获得前几行数据
+        /// </summary>
+        public DataSet GetList(int Top, string strWhere, string filedOrder)
+        {
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("select id,title,build_path,templet_path,domain,is_default,sort_id from dt_channel_category");
+            if (strWhere.Trim() != "")
+            {
+                strSql.Append(" where " + strWhere);
+            }
+            strSql.Append(" order by " + filedOrder);
+            if (Top > 0)
+            {
+                strSql.Append(" limit " + Top);
+            }
+            return DbHelperSQLite.Query(strSql.ToString());
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Data;
+
+namespace ZendeLin.IDAL
+{
+    /// <summary>
+    /// 接口层channel_category
+    /// </summary>
+    public interface Ichannel_category
+    {
+        ZendeLin.Model.channel_category GetModel();
+        DataSet GetList(int Top, string strWhere, string filedOrder);
+    }
+}
