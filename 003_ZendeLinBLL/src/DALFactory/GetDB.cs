@@ -51,5 +51,20 @@ namespace ZendeLin.DALFactory
         {
             return new ZendeLin.DAL.siteconfig();
         }
+
+        public static Iurl_rewrite Createurl_rewrite()
+        {
+            return new ZendeLin.DAL.url_rewrite();
+        }
+
+        public static Iarticle Createarticle()
+        {
+            return new ZendeLin.DAL.article();
+        }
+
+        public static Iarticle_attribute_field Createarticle_attribute_field()
+        {
+            return new ZendeLin.DAL.article_attribute_field();
+        }
     }
 }

@@ -93,6 +93,55 @@ CREATE TABLE dt_article_category (
   pagesize INTEGER NOT NULL DEFAULT 10
 );
 
+-- 文章(课程)
+CREATE TABLE dt_article (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  channel_id INTEGER NOT NULL DEFAULT 0,
+  category_id INTEGER NOT NULL DEFAULT 0,
+  call_index TEXT NOT NULL DEFAULT '',
+  title TEXT NOT NULL DEFAULT '',
+  link_url TEXT NOT NULL DEFAULT '',
+  img_url TEXT NOT NULL DEFAULT '',
+  seo_title TEXT NOT NULL DEFAULT '',
+  seo_keywords TEXT NOT NULL DEFAULT '',
+  seo_description TEXT NOT NULL DEFAULT '',
+  zhaiyao TEXT NOT NULL DEFAULT '',
+  content TEXT NOT NULL DEFAULT '',
+  sort_id INTEGER NOT NULL DEFAULT 99,
+  click INTEGER NOT NULL DEFAULT 0,
+  status INTEGER NOT NULL DEFAULT 0,
+  is_lock INTEGER NOT NULL DEFAULT 0,
+  is_msg INTEGER NOT NULL DEFAULT 0,
+  is_top INTEGER NOT NULL DEFAULT 0,
+  is_red INTEGER NOT NULL DEFAULT 0,
+  is_hot INTEGER NOT NULL DEFAULT 0,
+  is_slide INTEGER NOT NULL DEFAULT 0,
+  is_sys INTEGER NOT NULL DEFAULT 0,
+  user_name TEXT NOT NULL DEFAULT '',
+  add_time DATETIME NOT NULL DEFAULT (datetime('now','localtime')),
+  update_time DATETIME,
+  is_weike INTEGER NOT NULL DEFAULT 0,
+  weike_url TEXT NOT NULL DEFAULT '',
+  groupids_view TEXT NOT NULL DEFAULT '',
+  vote_id INTEGER NOT NULL DEFAULT 0,
+  is_recyle INTEGER NOT NULL DEFAULT 0,
+  comm_id INTEGER NOT NULL DEFAULT 0
+);
+-- 频道的扩展字段，及文章的扩展字段值
+CREATE TABLE dt_article_attribute_field (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  channel_id INTEGER NOT NULL DEFAULT 0,
+  name TEXT NOT NULL DEFAULT '',
+  title TEXT NOT NULL DEFAULT '',
+  sort_id INTEGER NOT NULL DEFAULT 99
+);
+CREATE TABLE dt_article_attribute_value (
+  article_id INTEGER NOT NULL,
+  name TEXT NOT NULL,
+  value TEXT NOT NULL DEFAULT '',
+  PRIMARY KEY (article_id, name)
+);
+
 -- 初始数据
 INSERT INTO dt_channel_category (id, title, build_path, templet_path, domain, is_default, sort_id) VALUES (1, '默认站点', 'main', 'default', '', 1, 99);
 INSERT INTO dt_channel (id, category_id, name, title, sort_id) VALUES (1, 1, 'main', '课程频道', 99);
@@ -133,3 +182,10 @@ INSERT INTO dt_article_category (id, channel_id, title, parent_id, class_list, c
   (1015, 12, '日本', 0, ',1015,', 1, 3),
   (1016, 12, '东京都', 1015, ',1015,1016,', 2, 1),
   (1017, 12, '新宿区', 1016, ',1015,1016,1017,', 3, 1);
+
+-- 课程频道的扩展字段
+INSERT INTO dt_article_attribute_field (channel_id, name, title, sort_id) VALUES
+  (1, 'author', '作者', 1), (1, 'source', '来源', 2), (1, 'goods_no', '课程编号', 3), (1, 'sell_price', '价格', 4),
+  (1, 'salePrice', '优惠价', 5), (1, 'sponsor', '主办方', 6), (1, 'curriculumremark', '课程介绍', 7), (1, 'curriculumanpai', '课程安排', 8),
+  (1, 'training', '培训对象', 9), (1, 'contactinfo', '联系方式', 10), (1, 'remark', '备注', 11), (1, 'mechanismname', '机构名称', 12),
+  (1, 'mechanismremark', '机构介绍', 13), (1, 'point', '兑换积分', 14), (1, 'market_price', '市场价', 15), (1, 'stock_quantity', '库存', 16);
