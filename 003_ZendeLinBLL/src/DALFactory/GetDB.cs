@@ -66,5 +66,15 @@ namespace ZendeLin.DALFactory
         {
             return new ZendeLin.DAL.article_attribute_field();
         }
+
+        public static Iarticle_attach Createarticle_attach()
+        {
+            return new ZendeLin.DAL.article_attach();
+        }
+
+        public static Icategory_fields Createcategory_fields()
+        {
+            return new ZendeLin.DAL.category_fields();
+        }
     }
 }

@@ -189,3 +189,24 @@ INSERT INTO dt_article_attribute_field (channel_id, name, title, sort_id) VALUES
   (1, 'salePrice', '优惠价', 5), (1, 'sponsor', '主办方', 6), (1, 'curriculumremark', '课程介绍', 7), (1, 'curriculumanpai', '课程安排', 8),
   (1, 'training', '培训对象', 9), (1, 'contactinfo', '联系方式', 10), (1, 'remark', '备注', 11), (1, 'mechanismname', '机构名称', 12),
   (1, 'mechanismremark', '机构介绍', 13), (1, 'point', '兑换积分', 14), (1, 'market_price', '市场价', 15), (1, 'stock_quantity', '库存', 16);
+
+-- Attachment maintenance
+-- 附件(article_id为0:上传目录中无引用的文件；point:0文章 1栏目自定义字段 2友情链接)
+CREATE TABLE dt_article_attach (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  article_id INTEGER NOT NULL DEFAULT 0,
+  file_name TEXT NOT NULL DEFAULT '',
+  file_path TEXT NOT NULL DEFAULT '',
+  file_size INTEGER NOT NULL DEFAULT 0,
+  file_ext TEXT NOT NULL DEFAULT '',
+  down_num INTEGER NOT NULL DEFAULT 0,
+  point INTEGER NOT NULL DEFAULT 0,
+  add_time DATETIME NOT NULL DEFAULT (datetime('now','localtime'))
+);
+-- 栏目自定义字段(img_url:字段的图片)
+CREATE TABLE dt_category_fields (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  category_id INTEGER NOT NULL DEFAULT 0,
+  title TEXT NOT NULL DEFAULT '',
+  img_url TEXT NOT NULL DEFAULT ''
+);
