@@ -1,3 +1,5 @@
+using System.Data;
+using System.Reflection;
 using System.Web.UI;
 
 namespace ZendeLin.Web.UI
@@ -7,5 +9,14 @@ namespace ZendeLin.Web.UI
     /// </summary>
     public class BasePage : Page
     {
+        /// <summary>
+        /// 调用bin目录中插件assemblyName的BLL类className的方法methodName，返回其DataTable
+        /// </summary>
+        public DataTable get_plugin_method(string assemblyName, string className, string methodName, object[] args)
+        {
+            Assembly assembly = Assembly.Load(assemblyName);
+            object obj = assembly.CreateInstance(assemblyName + ".BLL." + className);
+            return (DataTable)obj.GetType().GetMethod(methodName).Invoke(obj, args);
+        }
     }
 }
