@@ -14,7 +14,7 @@ WWW=$RUN_DIR/www
 
 [ -n "${NO_BUILD:-}" ] || dotnet build "$ROOT/ZendeLin.sln" -nologo -v q -clp:ErrorsOnly
 
-mkdir -p "$WWW" "$RUN_DIR/tmp"
+mkdir -p "$WWW/upload" "$RUN_DIR/tmp"
 # what is absent comes from the web root; the build and the markup are always refreshed
 cp -rn "$WEB/." "$WWW/"
 cp -r "$WEB/bin/." "$WWW/bin/"
