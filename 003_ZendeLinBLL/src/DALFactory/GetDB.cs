@@ -66,5 +66,10 @@ namespace ZendeLin.DALFactory
         {
             return new ZendeLin.DAL.article_attribute_field();
         }
+
+        public static Iextconfig Createextconfig()
+        {
+            return new ZendeLin.DAL.extconfig();
+        }
     }
 }
