@@ -36,7 +36,7 @@ namespace ZendeLin.Web.admin
                 return;
             }
             LoginInfo.SignLogin(model.user_name, model.role_type + "," + model.id);
-            Response.Redirect(FormsAuthentication.GetRedirectUrl(model.user_name, false));
+            Response.Redirect(Request.QueryString["ReturnUrl"] ?? FormsAuthentication.DefaultUrl);
         }
     }
 }
