@@ -76,5 +76,10 @@ namespace ZendeLin.DALFactory
         {
             return new ZendeLin.DAL.category_fields();
         }
+
+        public static Iextconfig Createextconfig()
+        {
+            return new ZendeLin.DAL.extconfig();
+        }
     }
 }
