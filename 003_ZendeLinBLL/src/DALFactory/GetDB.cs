@@ -66,5 +66,20 @@ namespace ZendeLin.DALFactory
         {
             return new ZendeLin.DAL.article_attribute_field();
         }
+
+        public static Iusers Createusers()
+        {
+            return new ZendeLin.DAL.users();
+        }
+
+        public static Iorders Createorders()
+        {
+            return new ZendeLin.DAL.orders();
+        }
+
+        public static Iarticle_comment Createarticle_comment()
+        {
+            return new ZendeLin.DAL.article_comment();
+        }
     }
 }

@@ -189,3 +189,51 @@ INSERT INTO dt_article_attribute_field (channel_id, name, title, sort_id) VALUES
   (1, 'salePrice', '优惠价', 5), (1, 'sponsor', '主办方', 6), (1, 'curriculumremark', '课程介绍', 7), (1, 'curriculumanpai', '课程安排', 8),
   (1, 'training', '培训对象', 9), (1, 'contactinfo', '联系方式', 10), (1, 'remark', '备注', 11), (1, 'mechanismname', '机构名称', 12),
   (1, 'mechanismremark', '机构介绍', 13), (1, 'point', '兑换积分', 14), (1, 'market_price', '市场价', 15), (1, 'stock_quantity', '库存', 16);
+
+-- Front member pages: sign-in, profile, orders, points, courses
+-- 用户(密码DES加密，密钥为salt；qq为1表示资料已完善并获赠积分，msn为身份，area为地区ID)
+CREATE TABLE dt_users (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  user_name TEXT NOT NULL DEFAULT '',
+  password TEXT NOT NULL DEFAULT '',
+  salt TEXT NOT NULL DEFAULT '',
+  nick_name TEXT NOT NULL DEFAULT '',
+  avatar TEXT NOT NULL DEFAULT '',
+  email TEXT NOT NULL DEFAULT '',
+  telphone TEXT NOT NULL DEFAULT '',
+  mobile TEXT NOT NULL DEFAULT '',
+  qq TEXT NOT NULL DEFAULT '',
+  msn TEXT NOT NULL DEFAULT '',
+  area TEXT NOT NULL DEFAULT '',
+  address TEXT NOT NULL DEFAULT '',
+  exp INTEGER NOT NULL DEFAULT 0,
+  point INTEGER NOT NULL DEFAULT 0
+);
+-- 订单(status：1等待确认 2已确认 3已完成 4无效 5取消)及其商品(课程)
+CREATE TABLE dt_orders (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  order_no TEXT NOT NULL DEFAULT '',
+  user_id INTEGER NOT NULL DEFAULT 0,
+  status INTEGER NOT NULL DEFAULT 1,
+  payment_status INTEGER NOT NULL DEFAULT 0,
+  express_status INTEGER NOT NULL DEFAULT 0,
+  add_time DATETIME NOT NULL DEFAULT (datetime('now','localtime'))
+);
+CREATE TABLE dt_order_goods (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  order_id INTEGER NOT NULL DEFAULT 0,
+  article_id INTEGER NOT NULL DEFAULT 0
+);
+-- 课程评价(fen为评分)
+CREATE TABLE dt_article_comment (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  article_id INTEGER NOT NULL DEFAULT 0,
+  orderid INTEGER NOT NULL DEFAULT 0,
+  user_name TEXT NOT NULL DEFAULT '',
+  fen INTEGER NOT NULL DEFAULT 0,
+  content TEXT NOT NULL DEFAULT '',
+  add_time DATETIME NOT NULL DEFAULT (datetime('now','localtime'))
+);
+-- 课程的地区(地区ID)和起止日期
+INSERT INTO dt_article_attribute_field (channel_id, name, title, sort_id) VALUES
+  (1, 'city', '地区', 17), (1, 'start_date', '开始日期', 18), (1, 'end_date', '结束日期', 19);

@@ -1,0 +1,21 @@
+using System.Data;
+using ZendeLin.DBUtility;
+using ZendeLin.IDAL;
+
+namespace ZendeLin.DAL
+{
+    /// <summary>
+    /// 数据访问类:article_comment
+    /// </summary>
+    public class article_comment : Iarticle_comment
+    {
+        /// <summary>
+        /// 获得前几行数据(Top为0时全部)
+        /// </summary>
+        public DataSet GetList(int Top, string strWhere, string filedOrder)
+        {
+            return DbHelperSQLite.Query("select * from dt_article_comment" + (strWhere.Trim() == "" ? "" : " where " + strWhere)
+                + " order by " + filedOrder + (Top > 0 ? " limit " + Top : ""));
+        }
+    }
+}
