@@ -66,5 +66,15 @@ namespace ZendeLin.DALFactory
         {
             return new ZendeLin.DAL.article_attribute_field();
         }
+
+        public static Itag Createtag()
+        {
+            return new ZendeLin.DAL.tag();
+        }
+
+        public static Itag_type Createtag_type()
+        {
+            return new ZendeLin.DAL.tag_type();
+        }
     }
 }

@@ -189,3 +189,16 @@ INSERT INTO dt_article_attribute_field (channel_id, name, title, sort_id) VALUES
   (1, 'salePrice', '优惠价', 5), (1, 'sponsor', '主办方', 6), (1, 'curriculumremark', '课程介绍', 7), (1, 'curriculumanpai', '课程安排', 8),
   (1, 'training', '培训对象', 9), (1, 'contactinfo', '联系方式', 10), (1, 'remark', '备注', 11), (1, 'mechanismname', '机构名称', 12),
   (1, 'mechanismremark', '机构介绍', 13), (1, 'point', '兑换积分', 14), (1, 'market_price', '市场价', 15), (1, 'stock_quantity', '库存', 16);
+
+-- 标签、页面模板与首页设置
+CREATE TABLE dt_tag_type (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  title TEXT NOT NULL DEFAULT '',
+  name TEXT NOT NULL DEFAULT '',
+  is_show INTEGER NOT NULL DEFAULT 1
+);
+-- 标签类型：name 为编辑页 tags_edit_<name>.aspx 的后缀
+INSERT INTO dt_tag_type (id, title, name) VALUES
+  (1, '文章列表', 'articlelist'), (2, '栏目文章列表', 'classforarticlelist'), (3, '评论表单', 'comment_add'),
+  (4, '评论列表', 'comment_list'), (5, '留言列表', 'feedback'), (6, '导航菜单', 'navigation'), (7, '单页', 'page'),
+  (8, '分页列表', 'pagelist'), (9, '搜索列表', 'searchlist'), (10, '幻灯片', 'slidelist');
