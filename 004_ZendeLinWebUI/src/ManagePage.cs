@@ -110,13 +110,24 @@ namespace ZendeLin.Web.UI
         /// </summary>
         protected string getSiteTemplate(int channel_id)
         {
-            DataTable dt = new ZendeLin.BLL.channel().GetList(1, "id=" + channel_id, "id asc").Tables[0];
-            if (dt.Rows.Count == 0)
+            return new ZendeLin.BLL.tag().getSkinName(channel_id);
+        }
+
+        /// <summary>
+        /// 保存标签后重新生成标签所在站点的页面：每个页面模板在皮肤中有模板文件的，生成 aspx/站点目录/页面
+        /// </summary>
+        protected void tag_markAspx()
+        {
+            ZendeLin.BLL.tag bll = new ZendeLin.BLL.tag();
+            DataRow site = bll.getSite(bll.channel_id);
+            string skin = site["templet_path"].ToString();
+            foreach (ZendeLin.Model.url_rewrite rewrite in new ZendeLin.BLL.url_rewrite().GetList(""))
             {
-                return "";
+                if (Utils.FileExists(DTKeys.webpath + "templates/" + skin + "/" + rewrite.templet))
+                {
+                    PageTemplate.V2GetTemplate(DTKeys.webpath, "templates", skin, rewrite.templet, rewrite.page, rewrite.inherit, site["build_path"].ToString(), 1);
+                }
             }
-            DataTable site = new ZendeLin.BLL.channel_category().GetList(1, "id=" + Convert.ToInt32(dt.Rows[0]["category_id"]), "id asc").Tables[0];
-            return site.Rows.Count == 0 ? "" : site.Rows[0]["templet_path"].ToString();
         }
     }
 }
