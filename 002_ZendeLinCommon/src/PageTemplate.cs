@@ -10,7 +10,8 @@ namespace ZendeLin.Common
     /// </summary>
     public static class PageTemplate
     {
-        private static readonly Regex tagReg = new Regex(@"<%csharp%>([\s\S]*?)<%/csharp%>|<%([\s\S]*?)%>");
+        //代码标签，其后的换行不输出
+        private static readonly Regex tagReg = new Regex(@"(?:<%csharp%>([\s\S]*?)<%/csharp%>|<%([\s\S]*?)%>)(?:\r?\n)?");
         private static readonly Regex varReg = new Regex(@"\{\w+(?:\[\w+\]|(?:\.\w+)*)\}");
 
         /// <summary>

@@ -173,7 +173,7 @@ namespace ZendeLin.Tests
 
                 b.Get("aspx/main/photo_list.aspx");
                 Assert.Equal(System.Net.HttpStatusCode.OK, b.Status);
-                Assert.Equal("<p>Q\"x</p>\n[1:a,first][2:b\"c,next]\n(1a)(2b\"c)\n42 3 2024/01/02 13\n<script>var s = \"a\\\\b\";</script>", b.Html.Trim());
+                Assert.Equal("<p>Q\"x</p>\n[1:a,first][2:b\"c,next](1a)(2b\"c)42 3 2024/01/02 13<script>var s = \"a\\\\b\";</script>", b.Html.Trim());
                 b.Get("aspx/main/index.aspx");
                 Assert.Contains("<h1>首页</h1>", b.Html);
                 Assert.Contains("&copy; " + DateTime.Now.Year, b.Html);
@@ -234,7 +234,7 @@ namespace ZendeLin.Tests
                 + "&lt;%datetostr({list[add_time]},MM-dd)%&gt;&lt;%/if%&gt;&lt;%=(list__loop__id+10*(page-1))%&gt;&lt;%/loop%&gt;</context></tag></tags>");
             File.WriteAllText(Path.Combine(Dir("templates"), "t.html"),
                 "{$ltcms_fb}{$ltcms_unknown}<%set (DataTable)cl=get_comment_list(model.id, 8)%><%showLinkUrl({dr[category_id]},{dr[id]})%>"
-                + "<%csharp%>if (x==1)<%/csharp%><a href=\"{webpath}x\">\\</a></script>");
+                + "<%csharp%>if (x==1)<%/csharp%>\r\n<%csharp%>{<%/csharp%>\n<a href=\"{webpath}x\">\\</a></script>");
             PageTemplate.V2GetTemplate("/", "templates", skin, "t.html", "t.aspx", "Some.Page", skin, 1);
             string[] code = File.ReadAllLines(Path.Combine(Dir("aspx"), "t.aspx"));
             string[] expected = {
@@ -245,7 +245,7 @@ namespace ZendeLin.Tests
                 "templateBuilder.Append(\"{$ltcms_unknown}\");",
                 "DataTable cl=get_comment_list(model.id, 8);",
                 "templateBuilder.Append(showLinkUrl(dr[\"category_id\"].ToString(),dr[\"id\"].ToString()));",
-                "if (x==1)",
+                "if (x==1)", "{",
                 "templateBuilder.Append(\"<a href=\\\"\");", "templateBuilder.Append(webpath);", "templateBuilder.Append(\"x\\\">\\\\</a><\\u002Fscript>\");" };
             int start = Array.IndexOf(code, "StringBuilder templateBuilder = new StringBuilder();") + 1;
             Assert.Equal(expected, code.Skip(start).Take(expected.Length));
