@@ -96,5 +96,15 @@ namespace ZendeLin.DALFactory
         {
             return new ZendeLin.DAL.article_comment();
         }
+
+        public static Itag Createtag()
+        {
+            return new ZendeLin.DAL.tag();
+        }
+
+        public static Itag_type Createtag_type()
+        {
+            return new ZendeLin.DAL.tag_type();
+        }
     }
 }

@@ -258,3 +258,16 @@ CREATE TABLE dt_article_comment (
 -- 课程的地区(地区ID)和起止日期
 INSERT INTO dt_article_attribute_field (channel_id, name, title, sort_id) VALUES
   (1, 'city', '地区', 17), (1, 'start_date', '开始日期', 18), (1, 'end_date', '结束日期', 19);
+
+-- 标签、页面模板与首页设置
+CREATE TABLE dt_tag_type (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  title TEXT NOT NULL DEFAULT '',
+  name TEXT NOT NULL DEFAULT '',
+  is_show INTEGER NOT NULL DEFAULT 1
+);
+-- 标签类型：name 为编辑页 tags_edit_<name>.aspx 的后缀
+INSERT INTO dt_tag_type (id, title, name) VALUES
+  (1, '文章列表', 'articlelist'), (2, '栏目文章列表', 'classforarticlelist'), (3, '评论表单', 'comment_add'),
+  (4, '评论列表', 'comment_list'), (5, '留言列表', 'feedback'), (6, '导航菜单', 'navigation'), (7, '单页', 'page'),
+  (8, '分页列表', 'pagelist'), (9, '搜索列表', 'searchlist'), (10, '幻灯片', 'slidelist');
