@@ -20,16 +20,18 @@ cp -rn "$WEB/." "$WWW/"
 cp -r "$WEB/bin/." "$WWW/bin/"
 (cd "$WEB" && find . -path ./bin -prune -o \( -name '*.aspx' -o -name '*.ascx' -o -name '*.ashx' -o -name '*.asax' \) -print \
   | xargs -r cp --parents -t "$WWW/")
-# the plugin stand-ins (stubs/), each into plugins/<dir>/ with its plugin.config and bin/
-if [ -d "$ROOT/stubs" ]; then
-  for conf in "$ROOT"/stubs/*/plugin.config; do
-    [ -f "$conf" ] || continue
-    dir=$(basename "$(dirname "$conf")"); name=${dir^}
-    mkdir -p "$WWW/plugins/$dir/bin"
-    cp -rn "$(dirname "$conf")/." "$WWW/plugins/$dir/" 2>/dev/null || true
-    find "$ROOT/stubs/$dir/bin" -name "ZendeLin.Web.Plugin.$name.dll" -exec cp {} "$WWW/plugins/$dir/bin/" \; 2>/dev/null || true
-  done
-fi
+# the plugin stand-ins (stubs/): plugin.config, templates and tags into plugins/<dir>/ (once: install
+# writes to them). Their assemblies go straight into the site's bin/: under Mono a new file in bin/
+# restarts the application at once and aborts the request that wrote it (README).
+for conf in "$ROOT"/stubs/*/plugin.config; do
+  src=$(dirname "$conf"); dir=$(basename "$src")
+  if [ ! -d "$WWW/plugins/$dir" ]; then
+    mkdir -p "$WWW/plugins/$dir"
+    cp "$conf" "$WWW/plugins/$dir/"
+    for d in templates tags; do [ ! -d "$src/$d" ] || cp -r "$src/$d" "$WWW/plugins/$dir/"; done
+  fi
+  find "$src/bin" -name "ZendeLin.Web.Plugin.${dir^}.dll" -exec cp {} "$WWW/bin/" \;
+done
 [ -f "$WWW/App_Data/ZendeLin.db" ] || sqlite3 "$WWW/App_Data/ZendeLin.db" < "$WEB/App_Data/ZendeLin.sql"
 [ -f "$WEB/App_Data/sample.sql" ] && { [ -f "$WWW/App_Data/sample.db" ] || sqlite3 "$WWW/App_Data/sample.db" < "$WEB/App_Data/sample.sql"; }
 

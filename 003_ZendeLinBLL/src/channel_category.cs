@@ -26,5 +26,21 @@ namespace ZendeLin.BLL
         {
             return dal.GetList(Top, strWhere, filedOrder);
         }
+
+        /// <summary>
+        /// 站点数
+        /// </summary>
+        public int GetRecordCount(string strWhere)
+        {
+            return dal.GetRecordCount(strWhere);
+        }
+
+        /// <summary>
+        /// 修改一个站点的一列数据
+        /// </summary>
+        public void UpdateField(string build_path, string strValue)
+        {
+            dal.UpdateField(build_path, strValue);
+        }
     }
 }

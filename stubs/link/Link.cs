@@ -4,6 +4,7 @@ using System;
 using System.Data;
 using System.Data.SQLite;
 using System.Linq;
+using ZendeLin.Common;
 using ZendeLin.DBUtility;
 
 namespace ZendeLin.Web.Plugin.Link.Model
@@ -73,5 +74,14 @@ namespace ZendeLin.Web.Plugin.Link.BLL
         {
             return link.Insert("dt_linkType", model);
         }
+    }
+}
+
+namespace ZendeLin.Web.Plugin.Link
+{
+    public class Plugin : IPlugin
+    {
+        public bool Install() { return true; }
+        public bool Uninstall() { return true; }
     }
 }

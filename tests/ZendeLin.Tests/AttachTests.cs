@@ -19,16 +19,14 @@ namespace ZendeLin.Tests
         private string Upload => Path.Combine(site.Www, "upload");
 
         /// <summary>
-        /// installs the Link plugin as the install does (its dll into bin/, its SQL on the site database),
+        /// installs the Link plugin's tables as the install does (the start command put its dll into bin/),
         /// then fills upload/ afresh: files an article, its content, a category field and a link refer to,
         /// one that nothing refers to, a Thumbs.db and an empty folder. Returns the article, field and link ids.
         /// </summary>
         private long[] Prepare()
         {
-            string dll = Path.Combine(site.Www, "bin", "ZendeLin.Web.Plugin.Link.dll");
-            if (!File.Exists(dll))
+            if ((long)site.Scalar("select count(*) from sqlite_master where name='dt_link'") == 0)
             {
-                File.Copy(Path.Combine(site.Www, "plugins", "link", "bin", "ZendeLin.Web.Plugin.Link.dll"), dll);
                 site.Exec(XDocument.Load(Path.Combine(site.Www, "plugins", "link", "plugin.config")).Root.Element("install").Value);
             }
             site.Exec("delete from dt_article where title='附件课程';delete from dt_category_fields;delete from dt_link");

@@ -52,5 +52,22 @@ namespace ZendeLin.DAL
             }
             return DbHelperSQLite.Query(strSql.ToString());
         }
+
+        /// <summary>
+        /// 站点数
+        /// </summary>
+        public int GetRecordCount(string strWhere)
+        {
+            return Convert.ToInt32(DbHelperSQLite.GetSingle("select count(1) from dt_channel_category" + (strWhere.Trim() == "" ? "" : " where " + strWhere)));
+        }
+
+        /// <summary>
+        /// 修改生成目录为build_path的站点的一列数据，如 templet_path='default'
+        /// </summary>
+        public void UpdateField(string build_path, string strValue)
+        {
+            DbHelperSQLite.ExecuteSql("update dt_channel_category set " + strValue + " where build_path=@build_path",
+                new System.Data.SQLite.SQLiteParameter("@build_path", build_path));
+        }
     }
 }

@@ -16,6 +16,14 @@ namespace ZendeLin.DAL
         /// </summary>
         public ZendeLin.Model.manager_role GetModel(int id)
         {
+            return GetModel(id, "");
+        }
+
+        /// <summary>
+        /// 得到一个对象实体，只含导航名以nav_name开头的权限值
+        /// </summary>
+        public ZendeLin.Model.manager_role GetModel(int id, string nav_name)
+        {
             DataSet ds = DbHelperSQLite.Query("select id,role_name,role_type,is_sys from dt_manager_role where id=@id",
                 new SQLiteParameter("@id", id));
             if (ds.Tables[0].Rows.Count == 0)
@@ -30,7 +38,8 @@ namespace ZendeLin.DAL
                 role_type = Convert.ToInt32(row["role_type"]),
                 is_sys = Convert.ToInt32(row["is_sys"])
             };
-            DataTable dt = new manager_role_value().GetList("role_id=" + model.id).Tables[0];
+            DataTable dt = DbHelperSQLite.Query("select id,nav_name,action_type from dt_manager_role_value where role_id=@role_id and substr(nav_name,1,length(@nav_name))=@nav_name order by id",
+                new SQLiteParameter("@role_id", model.id), new SQLiteParameter("@nav_name", nav_name)).Tables[0];
             foreach (DataRow dr in dt.Rows)
             {
                 model.manager_role_values.Add(new ZendeLin.Model.manager_role_value
@@ -42,6 +51,29 @@ namespace ZendeLin.DAL
                 });
             }
             return model;
+        }
+
+        /// <summary>
+        /// 增加一个角色及其权限值，返回新ID
+        /// </summary>
+        public int Add(ZendeLin.Model.manager_role model)
+        {
+            int id = Convert.ToInt32(DbHelperSQLite.GetSingle("insert into dt_manager_role(role_name,role_type,is_sys) values (@role_name,@role_type,@is_sys);select last_insert_rowid();",
+                new SQLiteParameter("@role_name", model.role_name),
+                new SQLiteParameter("@role_type", model.role_type),
+                new SQLiteParameter("@is_sys", model.is_sys)));
+            model.manager_role_values.ForEach(p => p.role_id = id);
+            new manager_role_value().Add(model.manager_role_values);
+            return id;
+        }
+
+        /// <summary>
+        /// 取当前最大ID
+        /// </summary>
+        public int GetMaxId()
+        {
+            object obj = DbHelperSQLite.GetSingle("select max(id) from dt_manager_role");
+            return obj == null ? 0 : Convert.ToInt32(obj);
         }
     }
 }

@@ -106,5 +106,20 @@ namespace ZendeLin.DALFactory
         {
             return new ZendeLin.DAL.tag_type();
         }
+
+        public static Iplugin Createplugin()
+        {
+            return new ZendeLin.DAL.plugin();
+        }
+
+        public static Iplugins Createplugins()
+        {
+            return new ZendeLin.DAL.plugins();
+        }
+
+        public static Iplugins_menu Createplugins_menu()
+        {
+            return new ZendeLin.DAL.plugins_menu();
+        }
     }
 }

@@ -9,5 +9,7 @@ namespace ZendeLin.IDAL
     {
         ZendeLin.Model.channel_category GetModel();
         DataSet GetList(int Top, string strWhere, string filedOrder);
+        int GetRecordCount(string strWhere);
+        void UpdateField(string build_path, string strValue);
     }
 }

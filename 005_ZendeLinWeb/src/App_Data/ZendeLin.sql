@@ -271,3 +271,20 @@ INSERT INTO dt_tag_type (id, title, name) VALUES
   (1, '文章列表', 'articlelist'), (2, '栏目文章列表', 'classforarticlelist'), (3, '评论表单', 'comment_add'),
   (4, '评论列表', 'comment_list'), (5, '留言列表', 'feedback'), (6, '导航菜单', 'navigation'), (7, '单页', 'page'),
   (8, '分页列表', 'pagelist'), (9, '搜索列表', 'searchlist'), (10, '幻灯片', 'slidelist');
+
+-- Site initialisation and plugins
+-- 已安装的插件及其会员菜单(插件自己的表由其plugin.config创建)
+CREATE TABLE dt_plugins (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  plugin_name TEXT NOT NULL DEFAULT '',
+  plugin_desc TEXT NOT NULL DEFAULT ''
+);
+CREATE TABLE dt_plugins_menu (
+  id INTEGER PRIMARY KEY AUTOINCREMENT,
+  plugin_id INTEGER,
+  menu_name TEXT NOT NULL DEFAULT '',
+  menu_desc TEXT NOT NULL DEFAULT '',
+  menu_url TEXT NOT NULL DEFAULT '',
+  parent_id INTEGER,
+  menu_show INTEGER
+);
