@@ -17,13 +17,7 @@ namespace ZendeLin.BLL
         /// </summary>
         public int getDefaultChannelId()
         {
-            int id = 1;
-            var model = new ZendeLin.BLL.channel_category().GetModel();
-            if (model != null)
-            {
-                id = new ZendeLin.BLL.channel().GetChannelId(model.id);
-            }
-            return id;
+            return new extconfig().getDefaultChannelId();
         }
 
         /// <summary>

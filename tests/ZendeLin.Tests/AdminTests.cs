@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZendeLin.Common;
+using static ZendeLin.Tests.Browser;
 
 namespace ZendeLin.Tests
 {
@@ -13,13 +14,6 @@ namespace ZendeLin.Tests
     {
         private readonly Site site;
         public AdminTests(Site site) { this.site = site; }
-
-        private static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
 
         [Fact]
         public void Administrator_signs_in_and_reaches_the_page_asked_for()

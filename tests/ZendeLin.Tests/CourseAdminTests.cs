@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
+using static ZendeLin.Tests.Browser;
 
 namespace ZendeLin.Tests
 {
@@ -14,13 +15,6 @@ namespace ZendeLin.Tests
     {
         private readonly Site site;
         public CourseAdminTests(Site site) { this.site = site; }
-
-        private static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
 
         /// <summary>a site with its channel (both with this id, channel name "c"+id)</summary>
         private void AddSite(int id) =>

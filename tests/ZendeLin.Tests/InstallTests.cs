@@ -14,7 +14,7 @@ namespace ZendeLin.Tests
         private const string Success = "{\"status\": 1, \"msg\": \"网站初始化成功！\"}";
 
         private static string Install(Site s, bool sample) =>
-            s.Browser().Post("install/install.ashx", sample ? new Dictionary<string, string> { { "install_data", "install_data" } } : new Dictionary<string, string>());
+            s.Browser().Post("install/install.ashx", sample ? Browser.F("install_data", "install_data") : Browser.F());
 
         private static IEnumerable<string> Col(DataTable dt) => dt.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray));
 

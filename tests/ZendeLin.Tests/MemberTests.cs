@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZendeLin.Common;
+using static ZendeLin.Tests.Browser;
 
 namespace ZendeLin.Tests
 {
@@ -13,13 +14,6 @@ namespace ZendeLin.Tests
     {
         private readonly Site site;
         public MemberTests(Site site) { this.site = site; }
-
-        private static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
 
         /// <summary>adds a front user (password DES-encrypted with its salt); the other columns as name, value pairs</summary>
         private int AddUser(string user, string password, params string[] columns)

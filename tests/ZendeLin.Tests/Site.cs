@@ -83,7 +83,7 @@ namespace ZendeLin.Tests
         {
             var b = Browser();
             b.Get("admin/login.aspx");
-            b.Click("btnSubmit", new Dictionary<string, string> { { "txtUserName", user }, { "txtPassword", password } });
+            b.Click("btnSubmit", Tests.Browser.F("txtUserName", user, "txtPassword", password));
             return b;
         }
 
@@ -183,6 +183,14 @@ namespace ZendeLin.Tests
         public bool FollowRedirects = true;
 
         public Browser(string baseUrl) { this.baseUrl = baseUrl; }
+
+        /// <summary>form fields from name, value pairs</summary>
+        public static Dictionary<string, string> F(params string[] kv)
+        {
+            var d = new Dictionary<string, string>();
+            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
+            return d;
+        }
 
         public string Get(string url) => Send(url, null);
 

@@ -44,7 +44,7 @@ namespace ZendeLin.Tests
             Assert.Contains("<option value=\"1\">学生</option>", html);
             Assert.Contains("版权所有", html);
             // the identity dropdown posts back and keeps its choice
-            b.PostBack("Shenfen$ddlShenfen", new System.Collections.Generic.Dictionary<string, string> { { "Shenfen$ddlShenfen", "3" } });
+            b.PostBack("Shenfen$ddlShenfen", Browser.F("Shenfen$ddlShenfen", "3"));
             Assert.Equal(HttpStatusCode.OK, b.Status);
             Assert.Contains("<option selected=\"selected\" value=\"3\">教师</option>", b.Html);
         }

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xunit;
 using ZendeLin.Common;
+using static ZendeLin.Tests.Browser;
 
 namespace ZendeLin.Tests
 {
@@ -15,13 +16,6 @@ namespace ZendeLin.Tests
     {
         private readonly Site site;
         public TagTests(Site site) { this.site = site; }
-
-        private static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
 
         private string Skin(string file = "tags.config", string skin = "default") => Path.Combine(site.Www, "templates", skin, file);
 

@@ -85,6 +85,23 @@ namespace ZendeLin.DBUtility
             return Query(connectionString, SQLString, cmdParms);
         }
 
+        /// <summary>
+        /// 获得前几行数据(Top为0时全部)：select为不含条件的查询语句
+        /// </summary>
+        public static DataSet GetList(string select, int Top, string strWhere, string filedOrder)
+        {
+            return Query(select + (strWhere.Trim() == "" ? "" : " where " + strWhere) + " order by " + filedOrder + (Top > 0 ? " limit " + Top : ""));
+        }
+
+        /// <summary>
+        /// 获得一页数据及总记录数：from为"from 表 where 条件"
+        /// </summary>
+        public static DataSet GetPage(string from, int pageSize, int pageIndex, string filedOrder, out int recordCount)
+        {
+            recordCount = System.Convert.ToInt32(GetSingle("select count(1) " + from));
+            return Query("select * " + from + " order by " + filedOrder + " limit " + pageSize + " offset " + (pageSize * (System.Math.Max(pageIndex, 1) - 1)));
+        }
+
         internal static DataSet Query(string connString, string SQLString, params SQLiteParameter[] cmdParms)
         {
             using (SQLiteConnection connection = Open(connString))

@@ -154,18 +154,7 @@ namespace ZendeLin.DAL
         /// </summary>
         public DataSet GetList(int Top, string strWhere, string filedOrder)
         {
-            StringBuilder strSql = new StringBuilder();
-            strSql.Append("select * from " + ArticleView(0));
-            if (strWhere.Trim() != "")
-            {
-                strSql.Append(" where " + strWhere);
-            }
-            strSql.Append(" order by " + filedOrder);
-            if (Top > 0)
-            {
-                strSql.Append(" limit " + Top);
-            }
-            return DbHelperSQLite.Query(strSql.ToString());
+            return DbHelperSQLite.GetList("select * from " + ArticleView(0), Top, strWhere, filedOrder);
         }
 
         /// <summary>
@@ -182,10 +171,7 @@ namespace ZendeLin.DAL
             {
                 where.Append(" and " + strWhere);
             }
-            string from = " from " + ArticleView(channel_id) + where;
-            recordCount = Convert.ToInt32(DbHelperSQLite.GetSingle("select count(1)" + from));
-            pageIndex = Math.Max(pageIndex, 1);
-            return DbHelperSQLite.Query("select *" + from + " order by " + filedOrder + " limit " + pageSize + " offset " + (pageSize * (pageIndex - 1)));
+            return DbHelperSQLite.GetPage("from " + ArticleView(channel_id) + where, pageSize, pageIndex, filedOrder, out recordCount);
         }
 
         /// <summary>

@@ -57,8 +57,7 @@ namespace ZendeLin.DAL
         /// </summary>
         public DataSet GetList(int Top, string strWhere, string filedOrder)
         {
-            string sql = "select * from dt_article_attach" + (strWhere.Trim() != "" ? " where " + strWhere : "") + " order by " + filedOrder;
-            return DbHelperSQLite.Query(Top > 0 ? sql + " limit " + Top : sql);
+            return DbHelperSQLite.GetList("select * from dt_article_attach", Top, strWhere, filedOrder);
         }
     }
 }

@@ -14,8 +14,7 @@ namespace ZendeLin.DAL
         /// </summary>
         public DataSet GetList(int Top, string strWhere, string filedOrder)
         {
-            return DbHelperSQLite.Query("select * from dt_article_comment" + (strWhere.Trim() == "" ? "" : " where " + strWhere)
-                + " order by " + filedOrder + (Top > 0 ? " limit " + Top : ""));
+            return DbHelperSQLite.GetList("select * from dt_article_comment", Top, strWhere, filedOrder);
         }
     }
 }

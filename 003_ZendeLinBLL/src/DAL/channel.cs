@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SQLite;
-using System.Text;
 using ZendeLin.DBUtility;
 using ZendeLin.IDAL;
 
@@ -37,18 +36,7 @@ namespace ZendeLin.DAL
         /// </summary>
         public DataSet GetList(int Top, string strWhere, string filedOrder)
         {
-            StringBuilder strSql = new StringBuilder();
-            strSql.Append("select id,category_id,name,title,sort_id from dt_channel");
-            if (strWhere.Trim() != "")
-            {
-                strSql.Append(" where " + strWhere);
-            }
-            strSql.Append(" order by " + filedOrder);
-            if (Top > 0)
-            {
-                strSql.Append(" limit " + Top);
-            }
-            return DbHelperSQLite.Query(strSql.ToString());
+            return DbHelperSQLite.GetList("select id,category_id,name,title,sort_id from dt_channel", Top, strWhere, filedOrder);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Text;
 using ZendeLin.DBUtility;
 using ZendeLin.IDAL;
 
@@ -39,18 +38,7 @@ namespace ZendeLin.DAL
         /// </summary>
         public DataSet GetList(int Top, string strWhere, string filedOrder)
         {
-            StringBuilder strSql = new StringBuilder();
-            strSql.Append("select id,title,build_path,templet_path,domain,is_default,sort_id from dt_channel_category");
-            if (strWhere.Trim() != "")
-            {
-                strSql.Append(" where " + strWhere);
-            }
-            strSql.Append(" order by " + filedOrder);
-            if (Top > 0)
-            {
-                strSql.Append(" limit " + Top);
-            }
-            return DbHelperSQLite.Query(strSql.ToString());
+            return DbHelperSQLite.GetList("select id,title,build_path,templet_path,domain,is_default,sort_id from dt_channel_category", Top, strWhere, filedOrder);
         }
 
         /// <summary>

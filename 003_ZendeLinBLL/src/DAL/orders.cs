@@ -35,10 +35,7 @@ namespace ZendeLin.DAL
         /// </summary>
         public DataSet GetList(int pageSize, int pageIndex, string strWhere, string filedOrder, out int recordCount)
         {
-            string from = " from dt_orders" + (strWhere.Trim() == "" ? "" : " where " + strWhere);
-            recordCount = Convert.ToInt32(DbHelperSQLite.GetSingle("select count(1)" + from));
-            pageIndex = Math.Max(pageIndex, 1);
-            return DbHelperSQLite.Query("select *" + from + " order by " + filedOrder + " limit " + pageSize + " offset " + (pageSize * (pageIndex - 1)));
+            return DbHelperSQLite.GetPage("from dt_orders" + (strWhere.Trim() == "" ? "" : " where " + strWhere), pageSize, pageIndex, filedOrder, out recordCount);
         }
     }
 }
