@@ -51,6 +51,7 @@ namespace ZendeLin.Web.admin.tags
             type = Convert.ToInt32(DTRequest.GetQueryString("type"));
             id = DTRequest.GetQueryString("id");
             this.channel = DTRequest.GetQueryString("channel");
+            channel_id = Convert.ToInt32(channel);
         }
 
         #endregion
