@@ -145,7 +145,7 @@ CREATE TABLE dt_article_attribute_value (
 -- 初始数据
 INSERT INTO dt_channel_category (id, title, build_path, templet_path, domain, is_default, sort_id) VALUES (1, '默认站点', 'main', 'default', '', 1, 99);
 INSERT INTO dt_channel (id, category_id, name, title, sort_id) VALUES (1, 1, 'main', '课程频道', 99);
-INSERT INTO dt_channel (id, category_id, name, title, sort_id) VALUES (12, 0, 'area', '地区', 99);
+INSERT INTO dt_channel (id, category_id, name, title, sort_id) VALUES (12, 0, 'area', '地区', 100);
 
 -- 管理角色：1超级管理员 2站点管理员 3会员(机构注册所得)
 INSERT INTO dt_manager_role (id, role_name, role_type, is_sys) VALUES (1, '超级管理员', 1, 1);
