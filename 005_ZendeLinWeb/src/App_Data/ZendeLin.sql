@@ -190,7 +190,6 @@ INSERT INTO dt_article_attribute_field (channel_id, name, title, sort_id) VALUES
   (1, 'training', '培训对象', 9), (1, 'contactinfo', '联系方式', 10), (1, 'remark', '备注', 11), (1, 'mechanismname', '机构名称', 12),
   (1, 'mechanismremark', '机构介绍', 13), (1, 'point', '兑换积分', 14), (1, 'market_price', '市场价', 15), (1, 'stock_quantity', '库存', 16);
 
--- Attachment maintenance
 -- 附件(article_id为0:上传目录中无引用的文件；point:0文章 1栏目自定义字段 2友情链接)
 CREATE TABLE dt_article_attach (
   id INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -211,7 +210,6 @@ CREATE TABLE dt_category_fields (
   img_url TEXT NOT NULL DEFAULT ''
 );
 
--- Front member pages: sign-in, profile, orders, points, courses
 -- 用户(密码DES加密，密钥为salt；qq为1表示资料已完善并获赠积分，msn为身份，area为地区ID)
 CREATE TABLE dt_users (
   id INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -272,7 +270,6 @@ INSERT INTO dt_tag_type (id, title, name) VALUES
   (4, '评论列表', 'comment_list'), (5, '留言列表', 'feedback'), (6, '导航菜单', 'navigation'), (7, '单页', 'page'),
   (8, '分页列表', 'pagelist'), (9, '搜索列表', 'searchlist'), (10, '幻灯片', 'slidelist');
 
--- Site initialisation and plugins
 -- 已安装的插件及其会员菜单(插件自己的表由其plugin.config创建)
 CREATE TABLE dt_plugins (
   id INTEGER PRIMARY KEY AUTOINCREMENT,
