@@ -16,7 +16,7 @@ namespace ZendeLin.Web.UI
         {
             List<ZendeLin.Model.article> list = new List<ZendeLin.Model.article>();
             ZendeLin.BLL.article bll = new ZendeLin.BLL.article();
-            foreach (DataRow dr in bll.GetList(0, "id in (select article_id from dt_order_goods where order_id=" + order_id + ")", "id asc").Tables[0].Rows)
+            foreach (DataRow dr in bll.GetList(0, "id in (select article_id from dt_order_goods where order_id=" + order_id + ")", "(select min(g.id) from dt_order_goods g where g.article_id=t.id and g.order_id=" + order_id + ")").Tables[0].Rows)
             {
                 list.Add(bll.GetModel(Convert.ToInt32(dr["id"])));
             }
