@@ -49,8 +49,7 @@ namespace ZendeLin.Web.Plugin.Link.BLL
         /// <summary>links (all columns, id and img_url among them), top 0 for all</summary>
         public DataTable get_link_list(int top, string strWhere)
         {
-            string sql = "select * from dt_link" + (strWhere.Trim() != "" ? " where " + strWhere : "") + " order by sort_id asc,id asc";
-            return DbHelperSQLite.Query(top > 0 ? sql + " limit " + top : sql).Tables[0];
+            return DbHelperSQLite.GetList("select * from dt_link", top, strWhere, "sort_id asc,id asc").Tables[0];
         }
 
         /// <summary>inserts the model's properties into the columns of the same names</summary>

@@ -88,18 +88,20 @@ namespace ZendeLin.DBUtility
         /// <summary>
         /// 获得前几行数据(Top为0时全部)：select为不含条件的查询语句
         /// </summary>
-        public static DataSet GetList(string select, int Top, string strWhere, string filedOrder)
+        public static DataSet GetList(string select, int Top, string strWhere, string filedOrder, params SQLiteParameter[] cmdParms)
         {
-            return Query(select + (strWhere.Trim() == "" ? "" : " where " + strWhere) + " order by " + filedOrder + (Top > 0 ? " limit " + Top : ""));
+            List<SQLiteParameter> parms = new List<SQLiteParameter>(cmdParms) { new SQLiteParameter("@top", Top > 0 ? Top : -1) };
+            return Query(select + (strWhere.Trim() == "" ? "" : " where " + strWhere) + " order by " + filedOrder + " limit @top", parms.ToArray());
         }
 
         /// <summary>
         /// 获得一页数据及总记录数：from为"from 表 where 条件"
         /// </summary>
-        public static DataSet GetPage(string from, int pageSize, int pageIndex, string filedOrder, out int recordCount)
+        public static DataSet GetPage(string from, int pageSize, int pageIndex, string filedOrder, out int recordCount, params SQLiteParameter[] cmdParms)
         {
-            recordCount = System.Convert.ToInt32(GetSingle("select count(1) " + from));
-            return Query("select * " + from + " order by " + filedOrder + " limit " + pageSize + " offset " + (pageSize * (System.Math.Max(pageIndex, 1) - 1)));
+            recordCount = System.Convert.ToInt32(GetSingle("select count(1) " + from, cmdParms));
+            List<SQLiteParameter> parms = new List<SQLiteParameter>(cmdParms) { new SQLiteParameter("@pageSize", pageSize), new SQLiteParameter("@offset", pageSize * (System.Math.Max(pageIndex, 1) - 1)) };
+            return Query("select * " + from + " order by " + filedOrder + " limit @pageSize offset @offset", parms.ToArray());
         }
 
         internal static DataSet Query(string connString, string SQLString, params SQLiteParameter[] cmdParms)

@@ -154,7 +154,8 @@ namespace ZendeLin.DAL
         /// </summary>
         public DataSet GetList(int Top, string strWhere, string filedOrder)
         {
-            return DbHelperSQLite.GetList("select * from " + ArticleView(0), Top, strWhere, filedOrder);
+            List<SQLiteParameter> parms = new List<SQLiteParameter>();
+            return DbHelperSQLite.GetList("select * from " + ArticleView(0, parms), Top, strWhere, filedOrder, parms.ToArray());
         }
 
         /// <summary>
@@ -162,27 +163,29 @@ namespace ZendeLin.DAL
         /// </summary>
         public DataSet GetList(int channel_id, int category_id, int pageSize, int pageIndex, string strWhere, string filedOrder, out int recordCount)
         {
-            StringBuilder where = new StringBuilder(" where channel_id=" + channel_id);
+            List<SQLiteParameter> parms = new List<SQLiteParameter> { new SQLiteParameter("@channel_id", channel_id), new SQLiteParameter("@class_list", "%," + category_id + ",%") };
+            StringBuilder where = new StringBuilder(" where channel_id=@channel_id");
             if (category_id > 0)
             {
-                where.Append(" and category_id in (select id from dt_article_category where class_list like '%," + category_id + ",%')");
+                where.Append(" and category_id in (select id from dt_article_category where class_list like @class_list)");
             }
             if (strWhere.Trim() != "")
             {
                 where.Append(" and " + strWhere);
             }
-            return DbHelperSQLite.GetPage("from " + ArticleView(channel_id) + where, pageSize, pageIndex, filedOrder, out recordCount);
+            return DbHelperSQLite.GetPage("from " + ArticleView(channel_id, parms) + where, pageSize, pageIndex, filedOrder, out recordCount, parms.ToArray());
         }
 
         /// <summary>
-        /// 文章及其扩展字段列的子查询
+        /// 文章及其扩展字段列的子查询，字段名作为参数加入parms
         /// </summary>
-        private string ArticleView(int channel_id)
+        private string ArticleView(int channel_id, List<SQLiteParameter> parms)
         {
             StringBuilder view = new StringBuilder("(select a.*");
             foreach (string name in FieldNames(channel_id))
             {
-                view.Append(",(select value from dt_article_attribute_value v where v.article_id=a.id and v.name='" + name + "') as [" + name + "]");
+                view.Append(",(select value from dt_article_attribute_value v where v.article_id=a.id and v.name=@field" + parms.Count + ") as [" + name + "]");
+                parms.Add(new SQLiteParameter("@field" + parms.Count, name));
             }
             view.Append(" from dt_article a) t");
             return view.ToString();
