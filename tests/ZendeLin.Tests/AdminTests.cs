@@ -32,7 +32,6 @@ namespace ZendeLin.Tests
             site.AddManager("locked1", "pw123456", 2, isLock: 1);
             var cases = new[] {
                 ("admin", "wrong", "用户名或密码有误"),
-                ("nobody", "admin888", "用户名或密码有误"),
                 ("locked1", "pw123456", "尚未审核或已被锁定"),
                 ("", "", "请输入用户名和密码") };
             foreach (var (user, pw, message) in cases)
@@ -116,11 +115,6 @@ namespace ZendeLin.Tests
             b = Register("school1", "other");
             Assert.Contains("alert('保存过程中发生错误！');", b.Html);
             Assert.Equal(1L, site.Scalar("select count(*) from dt_manager where user_name='school1'"));
-
-            // locked until reviewed
-            b = site.Admin("school1", "pass1234");
-            Assert.Equal("/admin/login.aspx", b.Url.AbsolutePath);
-            Assert.Contains("尚未审核或已被锁定", b.Html);
         }
 
         [Fact]

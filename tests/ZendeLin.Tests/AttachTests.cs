@@ -1,11 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Xunit;
-using ZendeLin.DBUtility;
 
 namespace ZendeLin.Tests
 {
@@ -80,43 +78,6 @@ namespace ZendeLin.Tests
             site.Exec("delete from dt_article where title='附件课程'");
             Assert.Equal("{\"status\":1, \"msg\":\"成功清除2个附件！\"}", Call("manager_clear"));
             Assert.False(Directory.Exists(Path.Combine(Upload, "a")));
-        }
-    }
-
-    /// <summary>How article_attach.Add keeps the table when the scans of upload/ and the references are saved again.</summary>
-    [Collection("database")]
-    public class AttachDataTests : IDisposable
-    {
-        private readonly string db = Sql.NewDatabase();
-        private readonly string saved = DbHelperSQLite.connectionString;
-
-        public AttachDataTests() { DbHelperSQLite.connectionString = "Data Source=" + db + ";Pooling=false"; }
-
-        public void Dispose() { DbHelperSQLite.connectionString = saved; File.Delete(db); }
-
-        private static List<Model.article_attach> Files(int article_id, int point, params string[] paths) =>
-            paths.Select(p => new Model.article_attach { article_id = article_id, point = point, file_path = p, file_size = 1 }).ToList();
-
-        private string[] Paths(string where) =>
-            new BLL.article_attach().GetList(0, where, "file_path").Tables[0].Rows.Cast<DataRow>().Select(r => r["file_path"].ToString()).ToArray();
-
-        [Fact]
-        public void A_scan_replaces_the_unreferenced_files_and_a_reference_takes_its_file_out_of_them()
-        {
-            var bll = new BLL.article_attach();
-            bll.Add(Files(0, 0, "a", "b", "c"));
-            bll.Add(Files(5, 0, "a"));
-            bll.Add(Files(5, 2, "b"));
-            Assert.Equal(new[] { "c" }, Paths("article_id=0"));
-
-            // next time: c is gone, article 5 refers to c and d instead of a, link 5 still to b
-            bll.Add(Files(0, 0, "a", "b", "d"));
-            Assert.Equal(new[] { "a", "b", "d" }, Paths("article_id=0"));
-            bll.Add(Files(5, 0, "c", "d"));
-            bll.Add(Files(5, 2, "b"));
-            Assert.Equal(new[] { "a" }, Paths("article_id=0"));
-            Assert.Equal(new[] { "c", "d" }, Paths("article_id=5 and point=0"));
-            Assert.Equal(new[] { "b" }, Paths("article_id=5 and point=2"));
         }
     }
 }

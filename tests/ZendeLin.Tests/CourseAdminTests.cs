@@ -164,10 +164,12 @@ namespace ZendeLin.Tests
             Assert.Equal(new long[] { art, art, art }, new[] { a, c, d }.Select(i => flag(i, "category_id")));
             Assert.Equal(1, Logs("转移内容到艺术频道内容成功2条，失败0条"));
 
+            site.Exec("insert into dt_article_attribute_value(article_id,name,value) values (@p0,'sell_price','9')", d);
             b.Get("admin/weike/article_list.aspx?channel_id=43");
             b.PostBack("btnDelete", F(Rows(b.Html, "chkId")[d.ToString()], "on"));
             Assert.Contains("alert('删除成功1条，失败0条！');location.href='article_list.aspx?channel_id=43&category_id=0&keywords=&property=';", b.Html);
             Assert.Null(site.Scalar("select id from dt_article where id=@p0", d));
+            Assert.Equal(0L, site.Scalar("select count(*) from dt_article_attribute_value where article_id=@p0", d));
             Assert.Equal(1, Logs("删除c43频道内容成功1条，失败0条"));
             DropSite(43);
         }

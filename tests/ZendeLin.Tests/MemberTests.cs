@@ -71,16 +71,34 @@ namespace ZendeLin.Tests
             Assert.Equal("小林", Browser.FormFields(b.Html)["nickName"]);
             b.Get("evrotor/order.aspx");
             Assert.Equal("/evrotor/order.aspx", b.Url.AbsolutePath);
+
+            // the member header reaches the evrotor pages from them and from houtai.aspx at the site root
+            foreach (string page in new[] { "houtai.aspx", "evrotor/member.aspx" })
+            {
+                b.Get(page);
+                var links = Regex.Matches(Regex.Match(b.Html, "<div class=\"header\">.*?</div>", RegexOptions.Singleline).Value, "href=\"([^\"]+)\"")
+                    .Cast<Match>().Select(m => new Uri(b.Url, m.Groups[1].Value)).ToList();
+                Assert.Equal(6, links.Count);
+                foreach (Uri link in links)
+                {
+                    Assert.StartsWith("/evrotor/", link.AbsolutePath);
+                    var visitor = site.Browser();
+                    visitor.Get(link.ToString());
+                    Assert.Equal(System.Net.HttpStatusCode.OK, visitor.Status);
+                }
+            }
         }
 
         [Fact]
-        public void Signing_out_at_loginaout_ends_the_session()
+        public void Signing_out_at_loginaout_ends_the_session_and_clears_the_remembered_password()
         {
             AddUser("logout1", "pw123456");
             var b = SignIn("logout1", "pw123456");
             Assert.Equal("/evrotor/member.aspx", b.Url.AbsolutePath);
+            b.Cookies.Add(new Uri(site.BaseUrl), new System.Net.Cookie("dt_cookie_user_pwd_remember", "secret"));
             b.Get("evrotor/loginaout.aspx");
             Assert.Equal("/evrotor/index.aspx", b.Url.AbsolutePath);
+            Assert.Equal("", b.Cookies.GetCookies(new Uri(site.BaseUrl + "evrotor/"))["dt_cookie_user_pwd_remember"].Value);
             b.Get("evrotor/member.aspx");
             Assert.Equal("/evrotor/Login.aspx", b.Url.AbsolutePath);
         }
@@ -144,22 +162,23 @@ namespace ZendeLin.Tests
         public void Order_page_lists_the_users_orders_with_course_and_status_paged()
         {
             int user = AddUser("buyer1", "pw123456"), other = AddUser("buyer2", "pw123456");
-            int course = Article("订单课程", 0, 1, "sell_price", "990");
+            int course = Article("订单课程", 0, 1, "sell_price", "990"), later = Article("后加课程", 0, 1, "sell_price", "500");
             var orders = new[] { ("B1", user, 1), ("B2", user, 2), ("B3", user, 3), ("B4", user, 3), ("B5", user, 5), ("B6", other, 1), ("B7", user, 1) };
             foreach (var (no, uid, status) in orders)
             {
                 site.Exec("insert into dt_orders(order_no,user_id,status) values (@p0,@p1,@p2)", no, uid, status);
+                if (no == "B4") site.Exec("insert into dt_order_goods(order_id,article_id) select max(id),@p0 from dt_orders", later);
                 if (no != "B7") site.Exec("insert into dt_order_goods(order_id,article_id) select max(id),@p0 from dt_orders", course);
             }
             int b4 = Convert.ToInt32(site.Scalar("select id from dt_orders where order_no='B4'"));
-            // only the user's own comment on that order counts
-            site.Exec("insert into dt_article_comment(article_id,orderid,user_name,fen) values (@p0,@p1,'buyer1',4),(@p0,@p2,'buyer2',5)",
-                course, b4, b4 - 1);
+            // a two-course order shows the course added first; only the user's own comment on that course and order counts
+            site.Exec("insert into dt_article_comment(article_id,orderid,user_name,fen) values (@p0,@p1,'buyer1',4),(@p2,@p1,'buyer1',3),(@p2,@p3,'buyer2',5)",
+                later, b4, course, b4 - 1);
 
             var b = SignIn("buyer1", "pw123456");
             b.Get("evrotor/order.aspx");
             var rows = Rows(b.Html).Select(r => Regex.Replace(r, @"\|\d{4}-\d\d-\d\d \d\d:\d\d", "")).ToList();
-            Assert.Equal(new[] { "B7|待审核", "B5|订单课程|990", "B4|订单课程|990|已完成 评分：4", "B3|订单课程|990|待评价", "B2|订单课程|990|待审核", "B1|订单课程|990|待审核" }, rows);
+            Assert.Equal(new[] { "B7|待审核", "B5|订单课程|990", "B4|后加课程|500|已完成 评分：4", "B3|订单课程|990|待评价", "B2|订单课程|990|待审核", "B1|订单课程|990|待审核" }, rows);
 
             b.Get("evrotor/order.aspx?status=3&PageSize=1");
             Assert.Equal(new[] { "B4" }, Rows(b.Html).Select(r => r.Split('|')[0]));

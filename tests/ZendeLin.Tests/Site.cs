@@ -145,14 +145,6 @@ namespace ZendeLin.Tests
             using (var conn = Open(db)) Command(conn, sql, args).ExecuteNonQuery();
         }
 
-        /// <summary>a new database file built from the shipped SQL</summary>
-        public static string NewDatabase()
-        {
-            string db = Path.Combine(Path.GetTempPath(), "zendelin-" + Guid.NewGuid().ToString("N") + ".db");
-            Exec(db, File.ReadAllText(Path.Combine(Site.Root, "005_ZendeLinWeb", "src", "App_Data", "ZendeLin.sql")));
-            return db;
-        }
-
         private static SQLiteConnection Open(string db)
         {
             var conn = new SQLiteConnection("Data Source=" + db + ";Pooling=false");

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ZendeLin.Tests
 {
-    /// <summary>The first pages: the calendar handler, the home page, sign-out and the template upload dialog.</summary>
+    /// <summary>The first pages: the calendar handler, the home page, the error log and the template upload dialog.</summary>
     [Collection("site")]
     public class SiteTests
     {
@@ -50,19 +50,14 @@ namespace ZendeLin.Tests
         }
 
         [Fact]
-        public void Sign_out_clears_the_remember_cookies_and_goes_home()
+        public void A_page_that_throws_leaves_the_exception_in_the_log()
         {
-            var b = site.Browser();
-            var uri = new Uri(site.BaseUrl);
-            b.Cookies.Add(uri, new Cookie("dt_cookie_user_name_remember", "someone"));
-            b.Cookies.Add(uri, new Cookie("dt_cookie_user_pwd_remember", "secret"));
-            b.FollowRedirects = false;
-            b.Get("evrotor/loginaout.aspx");
-            Assert.Equal(HttpStatusCode.Found, b.Status);
-            Assert.EndsWith("/evrotor/index.aspx", b.Location);
-            var cookies = b.Cookies.GetCookies(new Uri(site.BaseUrl + "evrotor/"));
-            Assert.Equal("", cookies["dt_cookie_user_name_remember"].Value);
-            Assert.Equal("", cookies["dt_cookie_user_pwd_remember"].Value);
+            var b = site.Admin();
+            b.Get("admin/tags/tags_edit_pagelist.aspx?action=Add&type=8");
+            Assert.Equal(HttpStatusCode.InternalServerError, b.Status);
+            string log = string.Concat(System.IO.Directory.GetFiles(System.IO.Path.Combine(site.Www, "App_Data", "logs")).Select(System.IO.File.ReadAllText));
+            Assert.Contains("System.FormatException", log);
+            Assert.Contains("tags_edit_pagelist.Page_Init", log);
         }
 
         [Fact]

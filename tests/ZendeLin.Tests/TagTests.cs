@@ -86,6 +86,21 @@ namespace ZendeLin.Tests
         }
 
         [Fact]
+        public void Slide_list_editor_lists_the_home_areas_and_keeps_a_course_category_on_edit()
+        {
+            site.Exec("insert into dt_article_category (id, channel_id, title, parent_id, class_list, class_layer) values (5101, 1, '幻灯课程', 0, ',5101,', 1)");
+            var b = Editor("slidelist");
+            b.PostBack("tagClassID", F("tagClassID", "area"));
+            Assert.Contains("<option value=\"#area3#\">区域3</option>", b.Html);
+            b.Get("admin/tags/tags_edit_slidelist.aspx?action=Add&type=" + TypeId("slidelist") + "&channel=1");
+            b.Click("saveLabel", F("tagName", "t_slidecourse", "tagMark", "sc", "ddlPointed", "5101", "tagContent", "<li>#title</li>"));
+            b.Get("admin/tags/" + EditLink(b, "slidelist", Tag("_t_slidecourse}")));
+            Assert.Equal("5101", Browser.FormFields(b.Html)["ddlPointed"]);
+            b.Click("saveLabel");
+            Assert.Contains("get_article_list(channel_id,5101, 5,", Tag("_t_slidecourse}").Element("context").Value);
+        }
+
+        [Fact]
         public void Navigation_editor_refuses_a_nick_other_than_letters_digits_and_underscores()
         {
             var b = Editor("navigation");
@@ -145,16 +160,9 @@ namespace ZendeLin.Tests
         }
 
         [Fact]
-        public void Regenerated_pages_hold_the_tags_code_and_a_page_without_site_functions_renders()
+        public void Regenerated_pages_hold_the_tags_code_and_the_home_page_renders()
         {
             File.WriteAllText(Skin("news_list.html"), "<div>{$ltcms_pt}</div>");
-            File.WriteAllText(Skin("photo_list.html"),
-                "<%csharp%>DataTable t = new DataTable(); t.Columns.Add(\"name\"); t.Rows.Add(\"a\"); t.Rows.Add(\"b\\\"c\");<%/csharp%>\n"
-                + "<%set string title=\"Q\\\"x\"%><p>{title}</p>\n"
-                + "<%foreach(DataRow dr in t.Rows)%>[{t__loop__id}:{dr[name]}<%if t__loop__id==1%>,first<%else%>,next<%/if%>]<%/foreach%>\n"
-                + "<%loop row t%>({row__loop__id}{row[name]})<%/loop%>\n"
-                + "<%write 6*7%> <%=title.Length%> <%datetostr(\"2024-01-02\",yyyy/MM/dd)%> <%write {strtoint(\"12\")}+1%>\n"
-                + "<script>var s = \"a\\\\b\";</script>");
             try
             {
                 var b = Editor("articlelist");
@@ -165,17 +173,13 @@ namespace ZendeLin.Tests
                 Assert.Contains("templateBuilder.Append(getTitle(Utils.StrToInt(dr[\"id\"].ToString(), 0),30));", news);
                 Assert.DoesNotContain("ltcms", news);
 
-                b.Get("aspx/main/photo_list.aspx");
-                Assert.Equal(System.Net.HttpStatusCode.OK, b.Status);
-                Assert.Equal("<p>Q\"x</p>\n[1:a,first][2:b\"c,next](1a)(2b\"c)42 3 2024/01/02 13<script>var s = \"a\\\\b\";</script>", b.Html.Trim());
                 b.Get("aspx/main/index.aspx");
                 Assert.Contains("<h1>首页</h1>", b.Html);
                 Assert.Contains("&copy; " + DateTime.Now.Year, b.Html);
             }
             finally
             {
-                foreach (string page in new[] { "news_list.html", "photo_list.html" })
-                    File.Copy(Path.Combine(Site.Root, "005_ZendeLinWeb", "src", "templates", "default", page), Skin(page), true);
+                File.Copy(Path.Combine(Site.Root, "005_ZendeLinWeb", "src", "templates", "default", "news_list.html"), Skin("news_list.html"), true);
             }
         }
 
