@@ -19,9 +19,11 @@ namespace ZendeLin.Common
 
             if (!Directory.Exists(unzip_path))
             {
+                ICSharpCode.SharpZipLib.Zip.ZipInputStream zipInputStream = null;
+                FileStream streamWriter = null;
                 try
                 {
-                    ICSharpCode.SharpZipLib.Zip.ZipInputStream zipInputStream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(File.OpenRead(zip_path));
+                    zipInputStream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(File.OpenRead(zip_path));
                     ICSharpCode.SharpZipLib.Zip.ZipEntry theEntry;
                     while ((theEntry = zipInputStream.GetNextEntry()) != null)
                     {
@@ -33,7 +35,7 @@ namespace ZendeLin.Common
                         {
                             if (theEntry.CompressedSize == 0) 
                             {
-                                break;
+                                continue;
                             }
                             //解压文件到指定的目录
                             string targetPath = Path.GetFullPath(unzip_path + theEntry.Name);
@@ -43,7 +45,7 @@ namespace ZendeLin.Common
                             }
                             directoryName = Path.GetDirectoryName(targetPath);
                             Directory.CreateDirectory(directoryName);
-                            FileStream streamWriter = File.Create(targetPath);
+                            streamWriter = File.Create(targetPath);
                             int size = 2048;
                             byte[] data = new byte[2048];
                             while (true)
@@ -65,6 +67,12 @@ namespace ZendeLin.Common
                 {
                     Log.Error("解压文件" + zip_path + "出错!");
                     throw;
+                }
+                finally
+                {
+                    //出错时也关闭压缩包和正在写的文件
+                    if (streamWriter != null) streamWriter.Close();
+                    if (zipInputStream != null) zipInputStream.Close();
                 };
             }
             return isOk;

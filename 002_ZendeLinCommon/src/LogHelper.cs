@@ -70,6 +70,7 @@ namespace ZendeLin.Common
                 //写入异常日志
                 String message = ($"{eventArgs.Method.DeclaringType.FullName}.{eventArgs.Method.Name} 参数：{sbPar.ToString()}");
                 Log.Error(($"{message}{ex.Message}"));
+                throw;
             }
         }
     }
@@ -82,17 +83,16 @@ namespace ZendeLin.Common
     [AspectTypeDependency(AspectDependencyAction.Commute, typeof(ExecuteAttribute))]//分发关系        
     public class ExecuteAttribute : OnMethodBoundaryAspect
     {
-        protected DateTime begin;
-        //先执行
+        //先执行：开始时间存于本次调用的 MethodExecutionTag，同时调用互不影响
         public override void OnEntry(MethodExecutionArgs eventArgs)
         {
-            begin = DateTime.Now;
+            eventArgs.MethodExecutionTag = DateTime.Now;
         }
 
         public override void OnExit(MethodExecutionArgs eventArgs)
         {
             DateTime dt_before = System.DateTime.Now;
-            TimeSpan ts = dt_before - begin;
+            TimeSpan ts = dt_before - (DateTime)eventArgs.MethodExecutionTag;
             //写入日志
             Log.Info(eventArgs.Method.Name + " 运行时间:" + Math.Round(ts.TotalMilliseconds, 0) + "毫秒");
         }

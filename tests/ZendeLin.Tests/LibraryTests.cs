@@ -12,13 +12,14 @@ namespace ZendeLin.Tests
     public class LibraryTests
     {
         [Fact]
-        public void Unzip_unpacks_nested_folders_and_skips_entries_that_climb_out()
+        public void Unzip_unpacks_nested_folders_past_an_empty_file_and_skips_entries_that_climb_out()
         {
             string dir = Path.Combine(Path.GetTempPath(), "zendelin-zip-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string zip = Path.Combine(dir, "skin.zip");
             using (var zs = new ZipOutputStream(File.Create(zip)))
             {
+                zs.PutNextEntry(new ZipEntry("empty.txt") { CompressionMethod = CompressionMethod.Stored, Size = 0, Crc = 0 });
                 foreach (var name in new[] { "index.html", "css/site.css", "images/icons/a.gif", "../evil.txt" })
                 {
                     zs.PutNextEntry(new ZipEntry(name));
