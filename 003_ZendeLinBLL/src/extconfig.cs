@@ -158,7 +158,8 @@ namespace ZendeLin.BLL
                     if (no.Attributes["id"] != null &&
                         no.Attributes["id"].Value.Equals(siteID.ToString()))
                     {
-                        no.RemoveAll();
+                        no.ParentNode.RemoveChild(no);
+                        break;
                     }
                 }
                 xmlDoc.Save(path);

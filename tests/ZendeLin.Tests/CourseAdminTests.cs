@@ -220,6 +220,12 @@ namespace ZendeLin.Tests
             Assert.True(ext.delSiteConfig(5));
             Assert.Equal(new[] { 1, 6 }, ext.getConfigs().Keys);
             Assert.Null(ext.loadConfig(file, 5));
+
+            // removing the first site leaves nothing in its place: a new site copies the next one's settings
+            Assert.True(ext.delSiteConfig(1));
+            Assert.True(ext.addSiteConfig(7));
+            Assert.Equal(new[] { 6, 7 }, ext.getConfigs().Keys);
+            Assert.Equal(7, ext.loadConfig(file, 7).channel_id);
             File.Delete(file);
         }
     }
