@@ -19,7 +19,8 @@ namespace ZendeLin.Tests
         /// <summary>
         /// installs the Link plugin's tables as the install does (the start command put its dll into bin/),
         /// then fills upload/ afresh: files an article, its content, a category field and a link refer to,
-        /// one that nothing refers to, a Thumbs.db and an empty folder. Returns the article, field and link ids.
+        /// one that nothing refers to, a Thumbs.db and an empty folder; and an article cover, a field image and a link logo
+        /// at outside addresses, which are not attachments. Returns the article, field and link ids.
         /// </summary>
         private long[] Prepare()
         {
@@ -35,6 +36,9 @@ namespace ZendeLin.Tests
                 File.WriteAllText(Path.Combine(Upload, f), "12345");
             }
             Directory.CreateDirectory(Path.Combine(Upload, "e", "empty"));
+            site.Exec("insert into dt_article(channel_id,title,img_url) values (1,'附件课程','http://www.example.com/cover.jpg')");
+            site.Exec("insert into dt_category_fields(category_id,title,img_url) values (1001,'外图','http://www.example.com/field.jpg')");
+            site.Exec("insert into dt_link(title,is_image,img_url) values ('外链',1,'http://www.example.com/logo.gif')");
             site.Exec("insert into dt_article(channel_id,title,img_url,content) values (1,'附件课程','/upload/a/img.jpg','<p><img src=\"{webpath}upload/a/content.png\" /></p>')");
             site.Exec("insert into dt_category_fields(category_id,title,img_url) values (1001,'图标','upload/c/field.jpg')");
             site.Exec("insert into dt_category_fields(category_id,title,img_url) values (1001,'说明','')");
@@ -43,7 +47,7 @@ namespace ZendeLin.Tests
                 .Select(t => (long)site.Scalar("select max(id) from " + t)).ToArray();
         }
 
-        private string Call(string action) => site.Browser().Get("tools/attach_ajax.ashx?action=" + action);
+        private string Call(string action) => site.Admin().Get("tools/attach_ajax.ashx?action=" + action);
 
         [Fact]
         public void Update_attach_rebuilds_the_table_from_upload_and_what_refers_to_it()
@@ -68,6 +72,9 @@ namespace ZendeLin.Tests
         public void Manager_clear_deletes_the_files_nothing_refers_to_and_keeps_the_others()
         {
             Prepare();
+            // only a signed-in administrator may clear
+            Assert.Equal("{\"status\":0, \"msg\":\"尚未登录或没有权限！\"}", site.Browser().Get("tools/attach_ajax.ashx?action=manager_clear"));
+            Assert.True(File.Exists(Path.Combine(Upload, "d", "orphan.txt")));
             Assert.Equal("{\"status\":1, \"msg\":\"成功清除1个附件！\"}", Call("manager_clear"));
             var left = Directory.GetFiles(Upload, "*", SearchOption.AllDirectories).Select(f => f.Substring(Upload.Length + 1)).OrderBy(f => f);
             Assert.Equal(new[] { "a/content.png", "a/img.jpg", "b/logo.gif", "c/field.jpg" }, left);

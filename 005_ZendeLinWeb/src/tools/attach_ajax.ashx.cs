@@ -21,6 +21,14 @@ namespace ZendeLin.Web.tools
         public void ProcessRequest(HttpContext context)
         {
             webpath = DTKeys.webpath;
+            //须已登录的超级管理员：清除和重置附件涉及全部站点的上传文件
+            UserInfo info = LoginInfo.getUserInfo();
+            Model.manager admin = info == null ? null : new BLL.manager().GetModel(info.user_id);
+            if (admin == null || admin.is_lock == 1 || admin.role_type != 1)
+            {
+                context.Response.Write("{\"status\":0, \"msg\":\"尚未登录或没有权限！\"}");
+                return;
+            }
             string action = DTRequest.GetQueryString("action");
             switch (action)
             {
@@ -131,7 +139,7 @@ namespace ZendeLin.Web.tools
             {
                 int id = int.Parse(dr["id"].ToString());
                 string img_url = dr["img_url"].ToString();
-                if (!string.IsNullOrEmpty(img_url))
+                if (!string.IsNullOrEmpty(img_url) && img_url.IndexOf("upload") >= 0)
                 {
                     img_url = img_url.Substring(img_url.IndexOf("upload"));
                     file_name = Utils.GetFileName(img_url);
@@ -175,7 +183,7 @@ namespace ZendeLin.Web.tools
                 string img_url = dr["img_url"].ToString();
                 string content = dr["content"].ToString();
                 //图片类型
-                if (!string.IsNullOrEmpty(img_url))
+                if (!string.IsNullOrEmpty(img_url) && img_url.IndexOf("upload") >= 0)
                 {
                     img_url = img_url.Substring(img_url.IndexOf("upload"));
                     file_name = Utils.GetFileName(img_url);
