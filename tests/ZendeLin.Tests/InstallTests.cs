@@ -29,9 +29,12 @@ namespace ZendeLin.Tests
         {
             using (var s = new Site())
             {
+                // 学校新闻 gets a sub-category of its own: 行业动态 after it still belongs to 新闻资讯
+                Sql.Exec(Path.Combine(s.Www, "App_Data", "sample.db"), "insert into dt_article_category values "
+                    + "(6, 1, '校园活动', 'activities', 2, ',1,2,6,', 3, 1, '', '', '', '', '', '', 'news_list', 1, 0, 0, 10)");
                 Assert.Equal(Success, Install(s, true));
 
-                Assert.Equal(new[] { "新闻资讯|", "学校新闻|新闻资讯", "行业动态|新闻资讯", "精彩图片|", "关于我们|" },
+                Assert.Equal(new[] { "新闻资讯|", "学校新闻|新闻资讯", "校园活动|学校新闻", "行业动态|新闻资讯", "精彩图片|", "关于我们|" },
                     Col(s.Query("select c.title, ifnull(p.title,'') from dt_article_category c left join dt_article_category p on p.id=c.parent_id where c.channel_id=1 order by c.id")));
                 Assert.Equal(new[] { "学校举行开学典礼|学校新闻", "暑期课程报名开始|学校新闻", "在线教育的新趋势|行业动态", "校园一角|精彩图片" },
                     Col(s.Query("select a.title, c.title from dt_article a join dt_article_category c on c.id=a.category_id where a.channel_id=1 order by a.id")));
@@ -100,7 +103,7 @@ namespace ZendeLin.Tests
         }
 
         [Fact]
-        public void A_site_whose_skin_has_no_tags_config_is_skipped_and_logged()
+        public void A_site_whose_skin_has_no_tags_config_is_skipped_and_logged_and_one_without_about_xml_fails_the_install()
         {
             using (var s = new Site())
             {
@@ -111,6 +114,11 @@ namespace ZendeLin.Tests
                 Assert.True(Directory.Exists(Path.Combine(s.Www, "aspx/main")));
                 string log = string.Concat(Directory.GetFiles(Path.Combine(s.Www, "App_Data/logs")).Select(File.ReadAllText));
                 Assert.Contains("noskin模板不存在，生成[分站]站点失败！", log);
+
+                AddSite(s, 4, "site4", "half");
+                Directory.CreateDirectory(Path.Combine(s.Www, "templates/half"));
+                File.WriteAllText(Path.Combine(s.Www, "templates/half/tags.config"), "<tags></tags>");
+                Assert.Equal("{\"status\": 0, \"msg\": \"网站初始化失败！\"}", Install(s, false));
             }
         }
     }

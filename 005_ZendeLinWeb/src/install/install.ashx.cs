@@ -268,7 +268,7 @@ namespace ZendeLin.Web.install
             catch (Exception exception)
             {
                 Log.Error(exception.Message, new object[0]);
-                context.Response.Write("{\"status\": 1, \"msg\": \"网站初始化失败！\"}");
+                context.Response.Write("{\"status\": 0, \"msg\": \"网站初始化失败！\"}");
             }
         }
 
@@ -457,8 +457,10 @@ namespace ZendeLin.Web.install
                 this.insert_article(id, this.newid);
                 if (this.ExistsChild(id))
                 {
+                    int upper_id = this.maxid; //下级处理完后，其后的同级仍属本级的上级
                     this.level = true;
                     this.get_child_list(id);
+                    this.maxid = upper_id;
                 }
             }
         }
