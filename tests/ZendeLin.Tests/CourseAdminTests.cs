@@ -16,12 +16,12 @@ namespace ZendeLin.Tests
         private readonly Site site;
         public CourseAdminTests(Site site) { this.site = site; }
 
-        /// <summary>a site with its channel (both with this id, channel name "c"+id)</summary>
-        private void AddSite(int id) =>
+        /// <summary>a site with its channel (the channel with this id too, or with the given one; channel name "c"+id)</summary>
+        private void AddSite(int id, int channel = 0) =>
             site.Exec("insert into dt_channel_category(id,title,build_path,templet_path) values (@p0,@p1,@p2,'default');" +
-                "insert into dt_channel(id,category_id,name,title) values (@p0,@p0,@p2,@p1)", id, "站点" + id, "c" + id);
+                "insert into dt_channel(id,category_id,name,title) values (@p3,@p0,@p2,@p1)", id, "站点" + id, "c" + id, channel == 0 ? id : channel);
 
-        private void DropSite(int id) => site.Exec("delete from dt_channel_category where id=@p0;delete from dt_channel where id=@p0", id);
+        private void DropSite(int id) => site.Exec("delete from dt_channel_category where id=@p0;delete from dt_channel where category_id=@p0", id);
 
         private int Category(int channel, string title, int parent, int sort, int show = 1, int weike = 1)
         {
@@ -49,7 +49,7 @@ namespace ZendeLin.Tests
         private string[] Titles(string html) =>
             Rows(html, "").Keys.Select(id => site.Scalar("select title from dt_article where id=@p0", id).ToString()).ToArray();
 
-        private long Logs(string remark) => (long)site.Scalar("select count(*) from dt_manager_log where action_type='Edit' and remark=@p0", remark);
+        private long Logs(string remark, string action = "Edit") => (long)site.Scalar("select count(*) from dt_manager_log where action_type=@p1 and remark=@p0", remark, action);
 
         [Fact]
         public void Category_list_shows_the_course_tree_saves_sort_numbers_deletes_checked_and_switches_site()
@@ -78,21 +78,22 @@ namespace ZendeLin.Tests
             b.PostBack("btnDelete", F(Rows(b.Html, "chkId")[lang.ToString()], "on"));
             Assert.Contains("alert('删除数据成功！');location.href='category_list.aspx?channel_id=41';", b.Html);
             Assert.Equal(new[] { art, plain }, site.Query("select id from dt_article_category where channel_id=41 order by id").Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r[0])));
-            Assert.Equal(1, Logs("删除c41课程类型分类数据"));
+            Assert.Equal(1, Logs("删除c41课程类型分类数据", "Delete"));
             DropSite(41);
         }
 
         [Fact]
         public void Article_list_orders_filters_switches_view_and_pages_with_its_settings_kept_in_cookies()
         {
-            AddSite(42);
-            int lang = Category(42, "语言", 0, 1), en = Category(42, "英语", lang, 1), art = Category(42, "艺术", 0, 2);
-            Article(42, en, "英语入门", 5, "01");
-            Article(42, en, "口语提高", 3, "02", "is_top=1");
-            Article(42, art, "素描", 1, "03", "is_msg=1");
-            Article(42, art, "油画", 1, "04", "is_slide=1,is_lock=1");
-            Article(42, lang, "旧课程", 1, "05", "is_recyle=1");
-            Article(42, lang, "普通文章", 1, "05", "is_weike=0");
+            // the links carry the site id (42), the courses are in its channel (142)
+            AddSite(42, 142);
+            int lang = Category(142, "语言", 0, 1), en = Category(142, "英语", lang, 1), art = Category(142, "艺术", 0, 2);
+            Article(142, en, "英语入门", 5, "01");
+            Article(142, en, "口语提高", 3, "02", "is_top=1");
+            Article(142, art, "素描", 1, "03", "is_msg=1");
+            Article(142, art, "油画", 1, "04", "is_slide=1,is_lock=1");
+            Article(142, lang, "旧课程", 1, "05", "is_recyle=1");
+            Article(142, lang, "普通文章", 1, "05", "is_weike=0");
 
             var b = site.Admin();
             Assert.Equal("/admin/weike/article_list.aspx", b.Url.AbsolutePath);
@@ -170,7 +171,7 @@ namespace ZendeLin.Tests
             Assert.Contains("alert('删除成功1条，失败0条！');location.href='article_list.aspx?channel_id=43&category_id=0&keywords=&property=';", b.Html);
             Assert.Null(site.Scalar("select id from dt_article where id=@p0", d));
             Assert.Equal(0L, site.Scalar("select count(*) from dt_article_attribute_value where article_id=@p0", d));
-            Assert.Equal(1, Logs("删除c43频道内容成功1条，失败0条"));
+            Assert.Equal(1, Logs("删除c43频道内容成功1条，失败0条", "Delete"));
             DropSite(43);
         }
 

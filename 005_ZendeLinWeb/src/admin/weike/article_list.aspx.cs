@@ -133,7 +133,7 @@ namespace ZendeLin.Web.admin.weike
                     break;
             }
             txtPageNum.Text = pageSize.ToString();
-            string pageUrl = Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}&page={4}", _channel_id.ToString(), _category_id.ToString(), keywords, property, "__id__");
+            string pageUrl = Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}&page={4}", channel_category_id.ToString(), _category_id.ToString(), keywords, property, "__id__");
             PageContent.InnerHtml = Utils.OutPageList(pageSize, page, totalCount, pageUrl, 8);
         }
 
@@ -233,19 +233,19 @@ namespace ZendeLin.Web.admin.weike
         //搜索
         protected void btnSearch_Click(object sender, EventArgs e)
         {
-            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_id.ToString(), category_id.ToString(), txtKeywords.Text, property));
+            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_category_id.ToString(), category_id.ToString(), txtKeywords.Text, property));
         }
 
         //搜索--栏目
         protected void ddlCategoryId_SelectedIndexChanged(object sender, EventArgs e)
         {
-            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_id.ToString(), ddlCategoryId.SelectedValue, keywords, property));
+            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_category_id.ToString(), ddlCategoryId.SelectedValue, keywords, property));
         }
 
         //搜索--属性
         protected void ddlProperty_SelectedIndexChanged(object sender, EventArgs e)
         {
-            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_id.ToString(), category_id.ToString(), keywords, ddlProperty.SelectedValue));
+            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_category_id.ToString(), category_id.ToString(), keywords, ddlProperty.SelectedValue));
         }
         #endregion
 
@@ -254,13 +254,13 @@ namespace ZendeLin.Web.admin.weike
         protected void lbtnViewTxt_Click(object sender, EventArgs e)
         {
             Utils.WriteCookie("article_list_view", "Txt", 14400);
-            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}&page={4}", channel_id.ToString(), category_id.ToString(), keywords, property, page.ToString()));
+            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}&page={4}", channel_category_id.ToString(), category_id.ToString(), keywords, property, DTRequest.GetQueryInt("page", 1).ToString()));
         }
         //按图片列表
         protected void lbtnViewImg_Click(object sender, EventArgs e)
         {
             Utils.WriteCookie("article_list_view", "Img", 14400);
-            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}&page={4}", channel_id.ToString(), category_id.ToString(), keywords, property, page.ToString()));
+            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}&page={4}", channel_category_id.ToString(), category_id.ToString(), keywords, property, DTRequest.GetQueryInt("page", 1).ToString()));
         }
         //显示分页数
         protected void txtPageNum_TextChanged(object sender, EventArgs e)
@@ -273,7 +273,7 @@ namespace ZendeLin.Web.admin.weike
                     Utils.WriteCookie("article_page_size", _page_size.ToString(), 43200);
                 }
             }
-            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_id.ToString(), category_id.ToString(), keywords, property));
+            Response.Redirect(Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_category_id.ToString(), category_id.ToString(), keywords, property));
         }
         #endregion
 
@@ -304,7 +304,7 @@ namespace ZendeLin.Web.admin.weike
                 bll.UpdateField(id, "sort_id=" + sortId.ToString());
             }
             AddAdminLog(DTEnums.ActionEnum.Edit.ToString(), "保存" + channel_name + "频道内容排序"); //记录日志
-            JscriptMsg("保存排序成功啦！", Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_id.ToString(), category_id.ToString(), keywords, property), "Success");
+            JscriptMsg("保存排序成功啦！", Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_category_id.ToString(), category_id.ToString(), keywords, property), "Success");
         }
 
         //删除操作
@@ -343,8 +343,8 @@ namespace ZendeLin.Web.admin.weike
                     }
                 }
             }
-            AddAdminLog(DTEnums.ActionEnum.Edit.ToString(), "删除" + channel_name + "频道内容成功" + _success + "条，失败" + _error + "条"); //记录日志
-            JscriptMsg("删除成功" + _success + "条，失败" + _error + "条！", Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_id.ToString(), category_id.ToString(), keywords, property), "Success");
+            AddAdminLog(DTEnums.ActionEnum.Delete.ToString(), "删除" + channel_name + "频道内容成功" + _success + "条，失败" + _error + "条"); //记录日志
+            JscriptMsg("删除成功" + _success + "条，失败" + _error + "条！", Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_category_id.ToString(), category_id.ToString(), keywords, property), "Success");
         }
 
         //批量移动
@@ -384,7 +384,7 @@ namespace ZendeLin.Web.admin.weike
                 }
             }
             AddAdminLog(DTEnums.ActionEnum.Edit.ToString(), "转移内容到" + ddlMove.SelectedItem.Text.Replace("├","").Trim() + "频道内容成功" + _success + "条，失败" + _error + "条"); //记录日志
-            JscriptMsg("转移成功" + _success + "条，失败" + _error + "条！", Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_id.ToString(), category_id.ToString(), keywords, property),  "Success");
+            JscriptMsg("转移成功" + _success + "条，失败" + _error + "条！", Utils.CombUrlTxt("article_list.aspx", "channel_id={0}&category_id={1}&keywords={2}&property={3}", channel_category_id.ToString(), category_id.ToString(), keywords, property),  "Success");
         }
 
         //选择频道

@@ -146,7 +146,7 @@ namespace ZendeLin.Web.admin.weike
                     bll.Delete(id);
                 }
             }
-            AddAdminLog(DTEnums.ActionEnum.Edit.ToString(), "删除" + channel_name + "课程类型分类数据"); //记录日志
+            AddAdminLog(DTEnums.ActionEnum.Delete.ToString(), "删除" + channel_name + "课程类型分类数据"); //记录日志
             JscriptMsg("删除数据成功！", Utils.CombUrlTxt("category_list.aspx", "channel_id={0}", channel_category_id.ToString()), "Success");
         }
 
