@@ -46,17 +46,17 @@ namespace ZendeLin.Tests
                 "tagsubContent", "<h2>#title</h2><ul> #inloop </ul>", "tagContent", "<li>#title</li>"),
                 "<ul><%set DataTable cd_ca=get_article_list(channel_id, {strtoint({cdr[id]})}, 7, " },
             new object[] { "comment_add", F("tagMark", "cm", "tagContent", "<p>#valiCode</p>"), "<p><span>验证码：</span>" },
-            new object[] { "comment_list", F("tagMark", "cl", "txtPgitem", "8", "tagTime", "MM-dd", "tagContent", "<li>#user_name #add_time</li>",
-                "txtReply", "<p>#reply_content</p>"), "<li>{dr[user_name]} <%datetostr({dr[add_time]},MM-dd)%></li>" },
+            new object[] { "comment_list", F("tagMark", "cl", "txtPgitem", "8", "tagTime", "MM-dd", "tagContent", "<li>#user_name #add_time #reply_time</li>",
+                "txtReply", "<p>#reply_content</p>"), "<li>{dr[user_name]} <%datetostr({dr[add_time]},MM-dd)%> <%datetostr({dr[reply_time]},MM-dd)%></li>" },
             new object[] { "feedback", F("tagMark", "fb", "tagNum", "7", "tagType", "1", "tagTime", "MM-dd", "tagContent", "<li>#user_name #inloop</li>",
                 "tagSubContent", "<p>#reply_content</p>"), "<%loop list fb%>" },
             new object[] { "navigation", F("tagNick", "nv", "tagCss", "nav", "tagLevel", "2", "tagContent", "<li>#title</li>", "tagSubContent", "<dd>#title</dd>"),
                 "<%write get_navigation_list(nav_Tag_nv,nav_subTag_nv,nav_Para_nv,channel_id,category_id)%>" },
-            new object[] { "pagelist", F("tagMark", "pl", "tagTitleLen", "12", "tagContentLen", "50", "tagContent", "<li>#title</li>"),
+            new object[] { "pagelist", F("tagMark", "pl", "tagTitleLen", "12", "tagContentLen", "50", "tagOrder", "add_time desc", "tagTime", "MM-dd", "tagContent", "<li>#title</li>"),
                 "<%set DataTable pl = get_article_list(getUrlKey(channel_id), category_id, page, " },
-            new object[] { "searchlist", F("tagSerachAttr", "<p>#keyword</p><ul>#searchloop</ul>", "tagNum", "7", "tagContent", "<li>#title</li>"),
+            new object[] { "searchlist", F("tagSerachAttr", "<p>#keyword</p><ul>#searchloop</ul>", "tagNum", "7", "tagTime", "MM-dd", "tagContent", "<li>#title</li>"),
                 "<p>{keyword}</p><ul><%foreach(DataRow dr in searchlist.Rows)%>" },
-            new object[] { "slidelist", F("tagMark", "sl", "tagNum", "3", "tagContent", "<li>#img_url</li>"), "<li><%write getSlide({strtoint({dr[id]})})%></li>" },
+            new object[] { "slidelist", F("tagMark", "sl", "tagNum", "3", "tagOrder", "add_time desc", "tagTime", "MM-dd", "tagContent", "<li>#img_url</li>"), "<li><%write getSlide({strtoint({dr[id]})})%></li>" },
         };
 
         [Theory]
@@ -86,12 +86,15 @@ namespace ZendeLin.Tests
         }
 
         [Fact]
-        public void Slide_list_editor_lists_the_home_areas_and_keeps_a_course_category_on_edit()
+        public void Slide_list_editor_lists_the_home_areas_and_keeps_an_area_or_a_course_category_on_edit()
         {
             site.Exec("insert into dt_article_category (id, channel_id, title, parent_id, class_list, class_layer) values (5101, 1, '幻灯课程', 0, ',5101,', 1)");
             var b = Editor("slidelist");
             b.PostBack("tagClassID", F("tagClassID", "area"));
             Assert.Contains("<option value=\"#area3#\">区域3</option>", b.Html);
+            b.Click("saveLabel", F("tagName", "t_slidearea", "tagMark", "sa", "ddlPointed", "#area2#", "tagContent", "<li>#title</li>"));
+            b.Get("admin/tags/" + EditLink(b, "slidelist", Tag("_t_slidearea}")));
+            Assert.Equal("#area2#", Browser.FormFields(b.Html)["ddlPointed"]);
             b.Get("admin/tags/tags_edit_slidelist.aspx?action=Add&type=" + TypeId("slidelist") + "&channel=1");
             b.Click("saveLabel", F("tagName", "t_slidecourse", "tagMark", "sc", "ddlPointed", "5101", "tagContent", "<li>#title</li>"));
             b.Get("admin/tags/" + EditLink(b, "slidelist", Tag("_t_slidecourse}")));
@@ -100,13 +103,16 @@ namespace ZendeLin.Tests
             Assert.Contains("get_article_list(channel_id,5101, 5,", Tag("_t_slidecourse}").Element("context").Value);
         }
 
-        [Fact]
-        public void Navigation_editor_refuses_a_nick_other_than_letters_digits_and_underscores()
+        [Theory]
+        [InlineData("navigation", "tagNick", "bad-nick", "标签别名只能包含字母、数字或下划线")]
+        [InlineData("feedback", "tagMark", "bad-mark", "标签别名只能包含字母、数字或下划线")]
+        [InlineData("feedback", "tagNum", "7 条", "条数和长度只能是数字")]
+        public void Editors_refuse_a_nick_other_than_letters_digits_and_underscores_and_numbers_that_are_not_digits(string type, string field, string value, string message)
         {
-            var b = Editor("navigation");
-            b.Click("saveLabel", F("tagName", "badnick", "tagNick", "bad-nick", "tagContent", "<li>#title</li>"));
-            Assert.Contains("标签别名只能包含字母、数字或下划线", b.Html);
-            Assert.Null(Tag("_badnick}"));
+            var b = Editor(type);
+            b.Click("saveLabel", F("tagName", "bad" + field, "tagMark", "okmark", field, value, "tagContent", "<li>#title</li>"));
+            Assert.Contains(message, b.Html);
+            Assert.Null(Tag("_bad" + field + "}"));
         }
 
         [Fact]
@@ -212,6 +218,20 @@ namespace ZendeLin.Tests
             b.Get("admin/settings/index_setting.aspx");
             var selected = Browser.FormFields(b.Html);
             Assert.Equal(new[] { "5002", "5001", "5002" }, areas.Select(a => selected[a]));
+
+            // an area left at 请选择绑定栏目 keeps its category, and the rest is saved
+            b.Click("btnSave", F(areas[0], "5001", areas[2], ""));
+            Assert.Contains("修改信息成功", b.Html);
+            Func<string> saved = () => string.Join(",", XDocument.Load(Skin("about.xml")).Root.Element("indexArea").Elements().Select(e => e.Attribute("value").Value));
+            Assert.Equal("5001,5001,5002", saved());
+
+            // a manager who may only view the settings cannot save them
+            site.AddManager("settingviewer", "pw123456", 2);
+            var viewer = site.Admin("settingviewer", "pw123456");
+            viewer.Get("admin/settings/index_setting.aspx");
+            viewer.Click("btnSave", F(areas[0], "5002"));
+            Assert.Contains("您没有管理该页面的权限", viewer.Html);
+            Assert.Equal("5001,5001,5002", saved());
         }
     }
 

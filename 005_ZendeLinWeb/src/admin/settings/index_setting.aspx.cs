@@ -155,6 +155,7 @@ namespace ZendeLin.Web.admin.settings
         {
             #region
 
+            ChkAdminLevel("channel_" + channel_name + "_index_setting", DTEnums.ActionEnum.Edit.ToString()); //检查栏目权限
             //保存区域
             string path1 = Utils.GetMapPath("../../templates/" + skinname + "/about.xml");
             int i = this.Page.Controls.Count;
@@ -179,7 +180,7 @@ namespace ZendeLin.Web.admin.settings
                                     foreach (XmlNode xnl in nodeList)
                                     {
                                         XmlElement xe = (XmlElement)xnl;
-                                        if (xe.Attributes["id"].Value.Equals(t.ToolTip))
+                                        if (xe.Attributes["id"].Value.Equals(t.ToolTip) && t.SelectedValue != "")
                                         {
                                             Model.article_category mcategory = new BLL.article_category().GetModel(int.Parse(t.SelectedValue));
                                             xe.SetAttribute("name", mcategory.title);

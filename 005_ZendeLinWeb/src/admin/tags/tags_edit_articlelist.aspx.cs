@@ -59,13 +59,13 @@ namespace ZendeLin.Web.admin.tags
             tagsubContent.Text = model.suborigin;
             type = model.type; //1为普通 2 为置顶
 
-            int len = 13; //向标签参数列表添加时，应留下13的位置
+            int len = 15; //标签参数共15项，不足的补足位置
             string tmp = model.tagparameter;
             Regex r1 = new Regex("§");
             System.Text.RegularExpressions.MatchCollection m1 = r1.Matches(tmp);
             if (m1.Count < len)
             {
-                tmp += "§§§§§§§";
+                tmp += new string('§', len - m1.Count);
             }
             
             string[] p = tmp.Split('§');
@@ -207,6 +207,7 @@ namespace ZendeLin.Web.admin.tags
                     s_end = m.Groups[2].ToString();
                 }
                 s_tago = s_tago.Replace("\"", "'");
+                s_end = s_end.Replace("\"", "'");
                 string _newCont1 = r1.Replace(cont1, string.Empty);
                 //标准化处理
 
@@ -257,8 +258,9 @@ namespace ZendeLin.Web.admin.tags
                         });
                 return true;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }
@@ -311,6 +313,7 @@ namespace ZendeLin.Web.admin.tags
                     s_end = m.Groups[2].ToString();
                 }
                 s_tago = s_tago.Replace("\"", "'");
+                s_end = s_end.Replace("\"", "'");
                 string _newCont1 = r1.Replace(cont1, string.Empty);
                 //标准化处理
 
@@ -364,8 +367,9 @@ namespace ZendeLin.Web.admin.tags
                 }
                 return false;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }

@@ -33,6 +33,7 @@ namespace ZendeLin.Web.admin.tags
             id = Common.DTRequest.GetQueryString("id"); //取得模型ID
             channel = Common.DTRequest.GetQueryString("channel");
             channel_id = Convert.ToInt32(channel);//赋值栏目ID
+            channelID = channel;//选中的频道
         }
         #endregion
         #region 加载页面函数================================
@@ -216,8 +217,9 @@ namespace ZendeLin.Web.admin.tags
                 });
                 return true;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }
@@ -321,7 +323,7 @@ namespace ZendeLin.Web.admin.tags
                 }
                 return false;
             }
-            catch { return false; }
+            catch (Exception ex) { Log.Error(ex.ToString()); return false; }
         }
         #endregion
 

@@ -152,8 +152,9 @@ namespace ZendeLin.Web.admin.tags
                         });
                 return true;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }
@@ -218,8 +219,9 @@ namespace ZendeLin.Web.admin.tags
                 }
                 return false;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }

@@ -90,7 +90,7 @@ namespace ZendeLin.Web.admin.tags
                     }
                     else if (ctl.GetType().UnderlyingSystemType.Name.Equals("RadioButtonList"))
                     {
-                        ((RadioButtonList)ctl).SelectedValue = content[tag];
+                        ((RadioButtonList)ctl).SelectedValue = content[tag]; tag++;
                     }
                     else
                     {
@@ -103,7 +103,7 @@ namespace ZendeLin.Web.admin.tags
         //替换正则表达式
         public string GetRegular(string content)
         {
-            content = content.Replace("#reply", "<%if({dr[is_reply]}==\"1\")%>" + txtReply.Text + "<%/if%>");
+            content = Regex.Replace(content, "#reply(?!_)", m => "<%if({dr[is_reply]}==\"1\")%>" + txtReply.Text + "<%/if%>"); //#reply_content、#reply_time 在下面替换
             content = content.Replace("#user_name", "{dr[user_name]}");
             content = content.Replace("#user_ip", "{dr[user_ip]}");
             content = content.Replace("#content", "{dr[content]}");
@@ -199,8 +199,9 @@ namespace ZendeLin.Web.admin.tags
                 });
                 return true;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }
@@ -295,7 +296,7 @@ namespace ZendeLin.Web.admin.tags
                 }
                 return false;
             }
-            catch { return false; }
+            catch (Exception ex) { Log.Error(ex.ToString()); return false; }
         }
         #endregion
 

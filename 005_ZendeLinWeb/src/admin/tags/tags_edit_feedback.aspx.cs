@@ -106,8 +106,8 @@ namespace ZendeLin.Web.admin.tags
 
                 return true;
             }
-            catch
-            { return false; }
+            catch (Exception ex)
+            { Log.Error(ex.ToString()); return false; }
 
         }
         private bool DoEdit()
@@ -155,8 +155,8 @@ namespace ZendeLin.Web.admin.tags
 
                 }
             }
-            catch
-            { return false; }
+            catch (Exception ex)
+            { Log.Error(ex.ToString()); return false; }
 
         }
         public string GetRegular(string content)
@@ -193,6 +193,17 @@ namespace ZendeLin.Web.admin.tags
 
         protected void saveLabel_Click(object sender, EventArgs e)
         {
+            //别名和数字写入生成的模板代码，须先校验
+            if (!Regex.IsMatch(tagMark.Text, @"^\w+\z"))
+            {
+                JscriptMsg("标签别名只能包含字母、数字或下划线！", "back", "Error");
+                return;
+            }
+            if (!Regex.IsMatch(tagNum.Text, @"^[0-9]+\z") || !Regex.IsMatch(tagTitleLen.Text, @"^[0-9]+\z") || !Regex.IsMatch(tagContentLen.Text, @"^[0-9]+\z"))
+            {
+                JscriptMsg("条数和长度只能是数字！", "back", "Error");
+                return;
+            }
             //判断信息
             if (action.ToLower().Equals("add"))
             {

@@ -109,6 +109,11 @@ namespace ZendeLin.Web.admin.tags
                         ((System.Web.UI.WebControls.CheckBox)FrmControl).Checked = Info[i].ToLower().Equals("true");
                         i++;
                     }
+                    else if (FrmControl.GetType().UnderlyingSystemType.Name.Equals("RadioButtonList"))
+                    {
+                        ((System.Web.UI.WebControls.RadioButtonList)FrmControl).SelectedValue = Info[i];
+                        i++;
+                    }
                     else    //过滤其它控件
                         continue;
                 }
@@ -164,6 +169,10 @@ namespace ZendeLin.Web.admin.tags
                         {
                             lista.Add(((System.Web.UI.WebControls.CheckBox)FrmControl).Checked.ToString());
                         }
+                        else if (FrmControl.GetType().UnderlyingSystemType.Name.Equals("RadioButtonList"))
+                        {
+                            lista.Add(((System.Web.UI.WebControls.RadioButtonList)FrmControl).SelectedValue);
+                        }
                         else    //过滤其它控件
                             continue;
                     }
@@ -204,8 +213,9 @@ namespace ZendeLin.Web.admin.tags
                 bll.Add(model);
                 return true;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }
@@ -238,6 +248,10 @@ namespace ZendeLin.Web.admin.tags
                         else if (FrmControl.GetType().UnderlyingSystemType.Name.Equals("CheckBox"))
                         {
                             lista.Add(((System.Web.UI.WebControls.CheckBox)FrmControl).Checked.ToString());
+                        }
+                        else if (FrmControl.GetType().UnderlyingSystemType.Name.Equals("RadioButtonList"))
+                        {
+                            lista.Add(((System.Web.UI.WebControls.RadioButtonList)FrmControl).SelectedValue);
                         }
                         else    //过滤其它控件
                             continue;
@@ -282,8 +296,9 @@ namespace ZendeLin.Web.admin.tags
                 }
                 return false;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }

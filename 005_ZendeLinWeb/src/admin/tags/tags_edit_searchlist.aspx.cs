@@ -107,6 +107,12 @@ namespace ZendeLin.Web.admin.tags
                         ((CheckBox)c).Checked = parameterList[parameterCount].ToLower().Equals("true");
                         parameterCount++;
                     }
+                    else if (c.GetType().UnderlyingSystemType.Name.Equals("RadioButtonList"))
+                    {
+                        //RadioButtonList
+                        ((RadioButtonList)c).SelectedValue = parameterList[parameterCount];
+                        parameterCount++;
+                    }
                     else
                     {
                         continue;
@@ -151,6 +157,11 @@ namespace ZendeLin.Web.admin.tags
                             parameter.Add(((CheckBox)c).Checked.ToString());
 
                         }
+                        else if (c.GetType().UnderlyingSystemType.Name.Equals("RadioButtonList"))
+                        {
+                            //RadioButtonList
+                            parameter.Add(((RadioButtonList)c).SelectedValue);
+                        }
                         else
                         {
                             continue;
@@ -192,8 +203,9 @@ namespace ZendeLin.Web.admin.tags
                 });
                 return true;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }
@@ -232,6 +244,11 @@ namespace ZendeLin.Web.admin.tags
                             //CheckBox
                             parameter.Add(((CheckBox)c).Checked.ToString());
 
+                        }
+                        else if (c.GetType().UnderlyingSystemType.Name.Equals("RadioButtonList"))
+                        {
+                            //RadioButtonList
+                            parameter.Add(((RadioButtonList)c).SelectedValue);
                         }
                         else
                         {
@@ -277,8 +294,9 @@ namespace ZendeLin.Web.admin.tags
                     return false;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }

@@ -76,7 +76,7 @@ namespace ZendeLin.Web.admin.tags
         {
             Regex[] r = new Regex[4];
             //常规列表
-            r[0] = new Regex(@"get_article_list\([""']([\s\S]*?)[""'],([\s\S]*?),([\s\S]*?), [""']([\s\S]*?)[""'],[""']([\s\S]*?)[""']\)");
+            r[0] = new Regex(@"get_article_list\(([\s\S]*?),\s*([\s\S]*?),\s*([\s\S]*?),\s*[""']([\s\S]*?),[""']([\s\S]*?)[""']\)");
             //区域列表
             r[1] = new Regex(@"<%foreach\(DataRow dr in ([\s\S]*?).Rows\)%>");
             BLL.tag bll = new BLL.tag();
@@ -116,11 +116,22 @@ namespace ZendeLin.Web.admin.tags
                     else if (aControl.GetType().UnderlyingSystemType.Name.Equals("DropDownList"))
                     {
                         ((DropDownList)aControl).SelectedValue = tagpara[n];
+                        if (aControl.ID.Equals("tagClassID"))
+                        {
+                            //按保存的频道和栏目类型重新绑定指定项(区域或栏目)
+                            channelID = tagChannel.SelectedValue;
+                            TreeBind();
+                        }
                         n = n + 1;
                     }
                     else if (aControl.GetType().UnderlyingSystemType.Name.Equals("CheckBox"))
                     {
                         ((CheckBox)aControl).Checked = tagpara[n].ToLower().Equals("true");
+                        n = n + 1;
+                    }
+                    else if (aControl.GetType().UnderlyingSystemType.Name.Equals("RadioButtonList"))
+                    {
+                        ((RadioButtonList)aControl).SelectedValue = tagpara[n];
                         n = n + 1;
                     }
                     else
@@ -223,6 +234,10 @@ namespace ZendeLin.Web.admin.tags
                         {
                             tagpara.Add(((CheckBox)aControl).Checked.ToString());
                         }
+                        else if (aControl.GetType().UnderlyingSystemType.Name.Equals("RadioButtonList"))
+                        {
+                            tagpara.Add(((RadioButtonList)aControl).SelectedValue);
+                        }
                         else
                         { }
 
@@ -263,8 +278,9 @@ namespace ZendeLin.Web.admin.tags
                         });
                 return true;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }
@@ -299,6 +315,10 @@ namespace ZendeLin.Web.admin.tags
                         else if (aControl.GetType().UnderlyingSystemType.Name.Equals("CheckBox"))
                         {
                             tagpara.Add(((CheckBox)aControl).Checked.ToString());
+                        }
+                        else if (aControl.GetType().UnderlyingSystemType.Name.Equals("RadioButtonList"))
+                        {
+                            tagpara.Add(((RadioButtonList)aControl).SelectedValue);
                         }
                         else
                         { }
@@ -344,8 +364,9 @@ namespace ZendeLin.Web.admin.tags
                     return false;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
                 return false;
             }
         }
