@@ -15,7 +15,7 @@ public class Paging
     {
         List<PageInfo> list = new List<PageInfo>();
         if (NowPage <= 0) NowPage = 1;
-        int pagecount = GetPageCount();
+        int pagecount = System.Math.Max(GetPageCount(), 1); //没有记录时也有第1页
         if (NowPage > pagecount) NowPage = pagecount;
         if (NowPage != 1)
         {

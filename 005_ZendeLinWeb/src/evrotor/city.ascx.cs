@@ -231,9 +231,10 @@ namespace ZendeLin.Web.evrotor
                     dropDownList.SelectedValue = value + "";
                     ddlProvince_SelectedIndexChanged(dropDownList, null);
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    ZendeLin.Common.Log.Error(ex.ToString());
+                    return false;
                 }
                 return true;
             }
@@ -256,9 +257,10 @@ namespace ZendeLin.Web.evrotor
                         dropDownList.SelectedValue = id + "";
                         ddlProvince_SelectedIndexChanged(dropDownList, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        ZendeLin.Common.Log.Error(ex.ToString());
+                        return false;
                     }
                     return true;
                 }

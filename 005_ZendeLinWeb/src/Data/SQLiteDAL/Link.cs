@@ -58,7 +58,8 @@ namespace ZendeLin.Web.Data.SQLiteDAL
 				parameters[14].Value = model.en_title;
 
 				return DbHelperSQLite.ExecuteSql(strSql.ToString(),parameters);
-			}catch{
+			}catch(Exception ex){
+				ZendeLin.Common.Log.Error(ex.ToString());
 				return 0;
 			}
 		}
