@@ -1,5 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="ZendeLin.Web.evrotor.Shenfen" %>
-<asp:DropDownList ID="ddlShenfen" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlProvince_SelectedIndexChanged">
+<asp:DropDownList ID="ddlShenfen" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlShenfen_SelectedIndexChanged">
   <asp:ListItem Value="0" Text="--请选择身份--" />
   <asp:ListItem Value="1" Text="学生" />
   <asp:ListItem Value="2" Text="家长" />

@@ -15,7 +15,7 @@ namespace ZendeLin.Web.evrotor
         }
 
         public event EventHandler SelectChangedEvent;
-        protected void ddlProvince_SelectedIndexChanged(object sender, EventArgs e)
+        protected void ddlShenfen_SelectedIndexChanged(object sender, EventArgs e)
         {
            if (SelectChangedEvent != null)
                 SelectChangedEvent(null, e);
