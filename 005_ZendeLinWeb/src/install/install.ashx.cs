@@ -39,14 +39,13 @@ namespace ZendeLin.Web.install
                 {
                     Assembly assembly = Assembly.LoadFrom(Utils.GetMapPath("~/bin/ZendeLin.Web.Plugin.Link.dll"));
                     Type type = assembly.GetType("ZendeLin.Web.Plugin.Link.BLL.linkType");
-                    object obj2 = type.Assembly.CreateInstance(type.ToString());
+                    object linkTypeBll = type.Assembly.CreateInstance(type.ToString());
                     MethodInfo method = type.GetMethod("GetMaxId");
-                    object obj3 = method.Invoke(obj2, null);
-                    maxid = Convert.ToInt32(obj3);
+                    maxid = Convert.ToInt32(method.Invoke(linkTypeBll, null));
                 }
                 catch (Exception exception)
                 {
-                    Log.Error("添加友情链接类型出错!+" + exception.Message, new object[0]);
+                    Log.Error("添加友情链接类型出错!+" + exception.Message);
                     maxid = 0;
                 }
                 XmlNodeList nodes = XmlHelper.ReadNodes(Utils.GetMapPath("~/templates/" + skinname + "/about.xml"), "about/linkArea");
@@ -56,69 +55,67 @@ namespace ZendeLin.Web.install
                     {
                         maxid++;
                         typeid = int.Parse(element.Attributes["id"].Value);
-                        Assembly assembly2 = Assembly.LoadFrom(Utils.GetMapPath("~/bin/ZendeLin.Web.Plugin.Link.dll"));
-                        Type type3 = assembly2.GetType("ZendeLin.Web.Plugin.Link.BLL.linkType");
-                        object obj4 = type3.Assembly.CreateInstance(type3.ToString());
-                        Type type4 = assembly2.GetType("ZendeLin.Web.Plugin.Link.Model.linkType");
-                        object obj5 = type4.Assembly.CreateInstance(type4.ToString());
-                        type4.GetProperty("id").SetValue(obj5, maxid, null);
-                        type4.GetProperty("typeName").SetValue(obj5, element.Attributes["name"].Value, null);
-                        type4.GetProperty("channel_id").SetValue(obj5, channel_id, null);
-                        type4.GetProperty("typeid").SetValue(obj5, typeid, null);
-                        type4.GetProperty("en_title").SetValue(obj5, "", null);
-                        MethodInfo info2 = type3.GetMethod("Add", new Type[] { type4 });
-                        info2.Invoke(obj4, new object[] { obj5 });
-                        foreach (XmlElement element2 in element.ChildNodes)
+                        Assembly assembly = Assembly.LoadFrom(Utils.GetMapPath("~/bin/ZendeLin.Web.Plugin.Link.dll"));
+                        Type linkTypeBllType = assembly.GetType("ZendeLin.Web.Plugin.Link.BLL.linkType");
+                        object linkTypeBll = linkTypeBllType.Assembly.CreateInstance(linkTypeBllType.ToString());
+                        Type linkTypeModelType = assembly.GetType("ZendeLin.Web.Plugin.Link.Model.linkType");
+                        object linkType = linkTypeModelType.Assembly.CreateInstance(linkTypeModelType.ToString());
+                        linkTypeModelType.GetProperty("id").SetValue(linkType, maxid, null);
+                        linkTypeModelType.GetProperty("typeName").SetValue(linkType, element.Attributes["name"].Value, null);
+                        linkTypeModelType.GetProperty("channel_id").SetValue(linkType, channel_id, null);
+                        linkTypeModelType.GetProperty("typeid").SetValue(linkType, typeid, null);
+                        linkTypeModelType.GetProperty("en_title").SetValue(linkType, "", null);
+                        linkTypeBllType.GetMethod("Add", new Type[] { linkTypeModelType }).Invoke(linkTypeBll, new object[] { linkType });
+                        foreach (XmlElement linkElement in element.ChildNodes)
                         {
-                            Type type5 = assembly2.GetType("ZendeLin.Web.Plugin.Link.BLL.link");
-                            object obj8 = type5.Assembly.CreateInstance(type5.ToString());
-                            Type type6 = assembly2.GetType("ZendeLin.Web.Plugin.Link.Model.link");
-                            object obj9 = type6.Assembly.CreateInstance(type6.ToString());
-                            type6.GetProperty("title").SetValue(obj9, element2.Attributes["name"].Value, null);
-                            if (!string.IsNullOrEmpty(element2.Attributes["src"].Value))
+                            Type linkBllType = assembly.GetType("ZendeLin.Web.Plugin.Link.BLL.link");
+                            object linkBll = linkBllType.Assembly.CreateInstance(linkBllType.ToString());
+                            Type linkModelType = assembly.GetType("ZendeLin.Web.Plugin.Link.Model.link");
+                            object link = linkModelType.Assembly.CreateInstance(linkModelType.ToString());
+                            linkModelType.GetProperty("title").SetValue(link, linkElement.Attributes["name"].Value, null);
+                            if (!string.IsNullOrEmpty(linkElement.Attributes["src"].Value))
                             {
-                                type6.GetProperty("is_image").SetValue(obj9, 1, null);
-                                type6.GetProperty("img_url").SetValue(obj9, "upload/link/" + skinname + "/" + element2.Attributes["src"].Value, null);
+                                linkModelType.GetProperty("is_image").SetValue(link, 1, null);
+                                linkModelType.GetProperty("img_url").SetValue(link, "upload/link/" + skinname + "/" + linkElement.Attributes["src"].Value, null);
                                 if (!Directory.Exists(Utils.GetMapPath("~/upload/link/" + skinname + "/")))
                                 {
                                     Directory.CreateDirectory(Utils.GetMapPath("~/upload/link/" + skinname + "/"));
                                 }
                                 try
                                 {
-                                    File.Copy(Utils.GetMapPath("~/templates/" + skinname + "/images/" + element2.Attributes["src"].Value), Utils.GetMapPath("~/upload/link/" + skinname + "/" + element2.Attributes["src"].Value), true);
+                                    File.Copy(Utils.GetMapPath("~/templates/" + skinname + "/images/" + linkElement.Attributes["src"].Value), Utils.GetMapPath("~/upload/link/" + skinname + "/" + linkElement.Attributes["src"].Value), true);
                                 }
-                                catch (Exception exception2)
+                                catch (Exception exception)
                                 {
-                                    Log.Debug(element2.Attributes["src"].Value + "不存在!" + exception2.Message, new object[0]);
+                                    Log.Debug(linkElement.Attributes["src"].Value + "不存在!" + exception.Message);
                                 }
                             }
                             else
                             {
-                                type6.GetProperty("is_image").SetValue(obj9, 0, null);
-                                type6.GetProperty("img_url").SetValue(obj9, "", null);
+                                linkModelType.GetProperty("is_image").SetValue(link, 0, null);
+                                linkModelType.GetProperty("img_url").SetValue(link, "", null);
                             }
-                            type6.GetProperty("title").SetValue(obj9, element2.Attributes["name"].Value, null);
-                            type6.GetProperty("typeid").SetValue(obj9, typeid, null);
-                            type6.GetProperty("add_time").SetValue(obj9, DateTime.Now, null);
-                            type6.GetProperty("sort_id").SetValue(obj9, int.Parse(element2.Attributes["id"].Value), null);
-                            type6.GetProperty("is_lock").SetValue(obj9, 0, null);
-                            type6.GetProperty("target").SetValue(obj9, "_self", null);
-                            type6.GetProperty("user_name").SetValue(obj9, "", null);
-                            type6.GetProperty("user_tel").SetValue(obj9, "", null);
-                            type6.GetProperty("email").SetValue(obj9, "", null);
-                            type6.GetProperty("site_url").SetValue(obj9, "", null);
-                            type6.GetProperty("channel_id").SetValue(obj9, channel_id, null);
-                            type6.GetProperty("en_title").SetValue(obj9, "", null);
-                            MethodInfo info3 = type5.GetMethod("Add", new Type[] { type6 });
-                            info3.Invoke(obj8, new object[] { obj9 });
+                            linkModelType.GetProperty("title").SetValue(link, linkElement.Attributes["name"].Value, null);
+                            linkModelType.GetProperty("typeid").SetValue(link, typeid, null);
+                            linkModelType.GetProperty("add_time").SetValue(link, DateTime.Now, null);
+                            linkModelType.GetProperty("sort_id").SetValue(link, int.Parse(linkElement.Attributes["id"].Value), null);
+                            linkModelType.GetProperty("is_lock").SetValue(link, 0, null);
+                            linkModelType.GetProperty("target").SetValue(link, "_self", null);
+                            linkModelType.GetProperty("user_name").SetValue(link, "", null);
+                            linkModelType.GetProperty("user_tel").SetValue(link, "", null);
+                            linkModelType.GetProperty("email").SetValue(link, "", null);
+                            linkModelType.GetProperty("site_url").SetValue(link, "", null);
+                            linkModelType.GetProperty("channel_id").SetValue(link, channel_id, null);
+                            linkModelType.GetProperty("en_title").SetValue(link, "", null);
+                            linkBllType.GetMethod("Add", new Type[] { linkModelType }).Invoke(linkBll, new object[] { link });
                         }
                     }
                 }
                 return true;
             }
-            catch (Exception exception3)
+            catch (Exception exception)
             {
-                Log.Debug("添加友情链接数据!" + exception3.Message, new object[0]);
+                Log.Debug("添加友情链接数据!" + exception.Message);
                 return false;
             }
         }
@@ -132,14 +129,14 @@ namespace ZendeLin.Web.install
             {
                 builder.Append(" limit " + intTop.ToString() + " offset 0");
             }
-            DataSet set = sqlite.Query(builder.ToString());
-            return set.Tables[0];
+            DataSet ds = sqlite.Query(builder.ToString());
+            return ds.Tables[0];
         }
 
         private void category_add(DataRow dr, int parent_id)
         {
             ZendeLin.Model.article_category _category = new ZendeLin.Model.article_category();
-            ZendeLin.BLL.article_category category2 = new ZendeLin.BLL.article_category();
+            ZendeLin.BLL.article_category categoryBll = new ZendeLin.BLL.article_category();
             _category.channel_id = this.channel_id;
             _category.call_index = dr["call_index"].ToString();
             _category.title = dr["title"].ToString();
@@ -155,7 +152,7 @@ namespace ZendeLin.Web.install
             _category.is_show = Utils.StrToInt(dr["is_show"].ToString(), 1);
             _category.is_system = Utils.StrToInt(dr["is_system"].ToString(), 0);
             _category.pagesize = int.Parse(dr["pagesize"].ToString());
-            this.newid = category2.Add(_category);
+            this.newid = categoryBll.Add(_category);
         }
 
         public bool ExistsChild(int id)
@@ -171,8 +168,8 @@ namespace ZendeLin.Web.install
             List<string> list = new List<string>();
             string file = Utils.GetMapPath("~/templates/" + this.skinname + "/about.xml");
             XmlDocument document = XmlHelper.LoadXmlDoc(file);
-            XmlNodeList list2 = document.SelectNodes("about/indexArea/item");
-            foreach (XmlElement element in list2)
+            XmlNodeList nodes = document.SelectNodes("about/indexArea/item");
+            foreach (XmlElement element in nodes)
             {
                 list.Add(element.Attributes["value"].Value);
             }
@@ -188,78 +185,78 @@ namespace ZendeLin.Web.install
                 section.Settings["First_Install"].Value = "false";
                 configuration.Save();
                 this.action = DTRequest.GetFormString("install_data");
-                ZendeLin.BLL.channel_category _category = new ZendeLin.BLL.channel_category();
-                this.site_num = _category.GetRecordCount("");
+                ZendeLin.BLL.channel_category categoryBll = new ZendeLin.BLL.channel_category();
+                this.site_num = categoryBll.GetRecordCount("");
                 this.install_plugin();
-                DataSet list = _category.GetList(0, "", "is_default desc,sort_id asc");
+                DataSet list = categoryBll.GetList(0, "", "is_default desc,sort_id asc");
                 if (list.Tables[0].Rows.Count > 0)
                 {
-                    ZendeLin.Model.channel_category _category2 = new ZendeLin.Model.channel_category();
+                    ZendeLin.Model.channel_category category = new ZendeLin.Model.channel_category();
                     DataTable table = list.Tables[0];
                     foreach (DataRow row in table.Rows)
                     {
-                        _category2.id = int.Parse(row["id"].ToString());
-                        _category2.title = row["title"].ToString();
-                        _category2.build_path = row["build_path"].ToString();
-                        _category2.templet_path = row["templet_path"].ToString();
-                        _category2.domain = row["domain"].ToString();
-                        _category2.is_default = int.Parse(row["is_default"].ToString());
-                        _category2.sort_id = int.Parse(row["sort_id"].ToString());
+                        category.id = int.Parse(row["id"].ToString());
+                        category.title = row["title"].ToString();
+                        category.build_path = row["build_path"].ToString();
+                        category.templet_path = row["templet_path"].ToString();
+                        category.domain = row["domain"].ToString();
+                        category.is_default = int.Parse(row["is_default"].ToString());
+                        category.sort_id = int.Parse(row["sort_id"].ToString());
                         if (this.site_num > 1)
                         {
                             ZendeLin.Model.manager_role _role = new ZendeLin.Model.manager_role();
-                            ZendeLin.Model.manager_role_value value2 = new ZendeLin.Model.manager_role_value();
-                            ZendeLin.BLL.manager_role value3 = new ZendeLin.BLL.manager_role();
-                            ZendeLin.BLL.manager_role_value value4 = new ZendeLin.BLL.manager_role_value();
-                            List<ZendeLin.Model.manager_role_value> values2 = new List<ZendeLin.Model.manager_role_value>();
-                            _role.role_name = _category2.id + "_管理员";
+                            ZendeLin.Model.manager_role_value roleValue = new ZendeLin.Model.manager_role_value();
+                            ZendeLin.BLL.manager_role roleBll = new ZendeLin.BLL.manager_role();
+                            ZendeLin.BLL.manager_role_value roleValueBll = new ZendeLin.BLL.manager_role_value();
+                            List<ZendeLin.Model.manager_role_value> roleValues = new List<ZendeLin.Model.manager_role_value>();
+                            _role.role_name = category.id + "_管理员";
                             _role.role_type = 2;
                             _role.is_sys = 0;
-                            value3.Add(_role);
-                            int maxId = value3.GetMaxId();
-                            value2 = new ZendeLin.Model.manager_role_value();
-                            value4 = new ZendeLin.BLL.manager_role_value();
-                            _role = value3.GetModel(3, "channel_" + _category2.build_path);
-                            values2 = new List<ZendeLin.Model.manager_role_value>();
-                            foreach (ZendeLin.Model.manager_role_value value5 in _role.manager_role_values)
+                            roleBll.Add(_role);
+                            int maxId = roleBll.GetMaxId();
+                            roleValue = new ZendeLin.Model.manager_role_value();
+                            roleValueBll = new ZendeLin.BLL.manager_role_value();
+                            _role = roleBll.GetModel(3, "channel_" + category.build_path);
+                            roleValues = new List<ZendeLin.Model.manager_role_value>();
+                            foreach (ZendeLin.Model.manager_role_value item in _role.manager_role_values)
                             {
-                                value5.role_id = maxId;
-                                values2.Add(value5);
+                                item.role_id = maxId;
+                                roleValues.Add(item);
                             }
-                            _role = value3.GetModel(3, "plugin");
-                            foreach (ZendeLin.Model.manager_role_value value6 in _role.manager_role_values)
+                            _role = roleBll.GetModel(3, "plugin");
+                            foreach (ZendeLin.Model.manager_role_value item in _role.manager_role_values)
                             {
-                                value6.role_id = maxId;
-                                values2.Add(value6);
+                                item.role_id = maxId;
+                                roleValues.Add(item);
                             }
-                            value2.role_id = maxId;
-                            value2.nav_name = "sys_contents";
-                            value2.action_type = "Show";
-                            values2.Add(value2);
-                            value4.Add(values2);
+                            roleValue.role_id = maxId;
+                            roleValue.nav_name = "sys_contents";
+                            roleValue.action_type = "Show";
+                            roleValues.Add(roleValue);
+                            roleValueBll.Add(roleValues);
                             Assembly assembly = Assembly.LoadFrom(Utils.GetMapPath("~/bin/ZendeLin.Web.Plugin.Default.dll"));
-                            Type type = assembly.GetType("ZendeLin.Web.Plugin.Default.BLL.yd");
-                            object obj2 = type.Assembly.CreateInstance(type.ToString());
-                            Type type2 = assembly.GetType("ZendeLin.Web.Plugin.Default.Model.yd");
-                            object obj3 = type2.Assembly.CreateInstance(type2.ToString());
-                            string str = _category2.build_path + "/index.html";
-                            type2.GetProperty("name").SetValue(obj3, _category2.title, null);
-                            type2.GetProperty("url").SetValue(obj3, str, null);
-                            type2.GetProperty("ico").SetValue(obj3, "", null);
-                            type2.GetProperty("type_id").SetValue(obj3, 1, null);
-                            type2.GetProperty("sort_id").SetValue(obj3, 0x63, null);
-                            type2.GetProperty("is_show").SetValue(obj3, 1, null);
-                            type.GetMethod("Add", new Type[] { type2 }).Invoke(obj2, new object[] { obj3 });
+                            Type ydBllType = assembly.GetType("ZendeLin.Web.Plugin.Default.BLL.yd");
+                            object ydBll = ydBllType.Assembly.CreateInstance(ydBllType.ToString());
+                            Type ydModelType = assembly.GetType("ZendeLin.Web.Plugin.Default.Model.yd");
+                            object yd = ydModelType.Assembly.CreateInstance(ydModelType.ToString());
+                            string str = category.build_path + "/index.html";
+                            ydModelType.GetProperty("name").SetValue(yd, category.title, null);
+                            ydModelType.GetProperty("url").SetValue(yd, str, null);
+                            ydModelType.GetProperty("ico").SetValue(yd, "", null);
+                            ydModelType.GetProperty("type_id").SetValue(yd, 1, null);
+                            ydModelType.GetProperty("sort_id").SetValue(yd, 99, null);
+                            ydModelType.GetProperty("is_show").SetValue(yd, 1, null);
+                            ydBllType.GetMethod("Add", new Type[] { ydModelType }).Invoke(ydBll, new object[] { yd });
                             /*加入默认模板处理*/
                             PageTemplate.GetTemplate(DTKeys.webpath, "plugins/Default", "templates/default01", "default.html", "default.aspx", "ZendeLin.Web.Plugin.Default.index", "plugin", 1);
                         }
-                        if (Utils.FileExists("~/templates/" + _category2.templet_path + "/tags.config"))
+                        if (Utils.FileExists("~/templates/" + category.templet_path + "/tags.config"))
                         {
-                            this.insert_data(_category2);
+                            this.insert_data(category);
                         }
                         else
                         {
-                            Log.Error(_category2.templet_path + "模板不存在，生成[" + _category2.title + "]站点失败！", new object[0]);
+                            Log.Error(category.templet_path + "模板不存在，生成[" + category.title + "]站点失败！");
                         }
                     }
                 }
@@ -267,7 +264,7 @@ namespace ZendeLin.Web.install
             }
             catch (Exception exception)
             {
-                Log.Error(exception.Message, new object[0]);
+                Log.Error(exception.Message);
                 context.Response.Write("{\"status\": 0, \"msg\": \"网站初始化失败！\"}");
             }
         }
@@ -296,9 +293,8 @@ namespace ZendeLin.Web.install
                         if (Directory.Exists(dirpath))
                         {
                             string[] files = Directory.GetFiles(dirpath);
-                            foreach (string str4 in files)
+                            foreach (string srcfilepath in files)
                             {
-                                string srcfilepath = str4;
                                 FileInfo fileInfo = new FileInfo(srcfilepath);
                                 if (fileInfo.Extension.ToLower() == ".dll")
                                 {
@@ -312,9 +308,8 @@ namespace ZendeLin.Web.install
                         if (Directory.Exists(dirpath))
                         {
                             string[] files = Directory.GetFiles(dirpath);
-                            foreach (string str5 in files)
+                            foreach (string srcfilepath in files)
                             {
-                                string srcfilepath = str5;
                                 FileInfo fileInfo = new FileInfo(srcfilepath);
                                 string destfilepath = Utils.GetMapPath(DTKeys.webpath + @"admin\tags\" + fileInfo.Name);
                                 File.Copy(fileInfo.FullName, destfilepath, true);
@@ -342,12 +337,12 @@ namespace ZendeLin.Web.install
                         {
                             string name = dirctoryname.Substring(0, 1).ToUpper() + dirctoryname.Substring(1);
                             Assembly assembly = Assembly.LoadFrom(Utils.GetMapPath(DTKeys.webpath + "bin/ZendeLin.Web.Plugin." + name + ".dll"));
-                            IPlugin plugin2 = assembly.CreateInstance("ZendeLin.Web.Plugin." + name + ".Plugin") as IPlugin;
-                            plugin2.Install();
+                            IPlugin pluginInstance = assembly.CreateInstance("ZendeLin.Web.Plugin." + name + ".Plugin") as IPlugin;
+                            pluginInstance.Install();
                         }
                         catch (Exception exception)
                         {
-                            Log.Error("插件没有继承接口：" + exception.Message, new object[0]);
+                            Log.Error("插件没有继承接口：" + exception.Message);
                         }
                         bll.UpdateNodeValue(pluginrootpath + dirctoryname + "\\", "plugin/isload", "1");
                         bll.MarkTemplet(DTKeys.webpath, "plugins/" + dirctoryname, "templates", pluginrootpath + dirctoryname + "\\", "plugin/urls");
@@ -355,9 +350,9 @@ namespace ZendeLin.Web.install
                 }
                 return true;
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                Log.Error("安装插件失败!" + exception2.Message, new object[0]);
+                Log.Error("安装插件失败!" + exception.Message);
                 return false;
             }
         }
@@ -474,12 +469,12 @@ namespace ZendeLin.Web.install
             StringBuilder builder = new StringBuilder();
             builder.Append("select * from dt_article");
             builder.Append(" where channel_id=1 and category_id=" + id + " order by sort_id asc,id asc");
-            DataSet set = sqlite.Query(builder.ToString());
-            if (set.Tables.Count > 0)
+            DataSet ds = sqlite.Query(builder.ToString());
+            if (ds.Tables.Count > 0)
             {
-                DataTable table = set.Tables[0];
+                DataTable table = ds.Tables[0];
                 ZendeLin.Model.article article = new ZendeLin.Model.article();
-                ZendeLin.BLL.article article2 = new ZendeLin.BLL.article();
+                ZendeLin.BLL.article articleBll = new ZendeLin.BLL.article();
                 foreach (DataRow row in table.Rows)
                 {
                     article.channel_id = this.channel_id;
@@ -512,7 +507,7 @@ namespace ZendeLin.Web.install
                     article.is_recyle = int.Parse(row["is_recyle"].ToString());
                     article.comm_id = int.Parse(row["comm_id"].ToString());
                     article.fields = this.SetFieldValues(this.channel_id);
-                    article2.Add(article);
+                    articleBll.Add(article);
                 }
             }
         }
