@@ -163,32 +163,32 @@ namespace ZendeLin.Web.admin.tags
 
                 //开始获取外层循环的div
                 Regex reg = new Regex(@"(<.[^>]*>)[\s]?#inloop[\s]?(<.[^>]*>)");
-                string str0 = string.Empty, str1 = string.Empty, str2 = string.Empty;
+                string wholeTag = string.Empty, openTag = string.Empty, closeTag = string.Empty;
                 foreach (Match m in reg.Matches(subtag_content))
                 {
-                    str0 = m.Groups[0].ToString();
-                    str1 = m.Groups[1].ToString();
-                    str2 = m.Groups[2].ToString();
+                    wholeTag = m.Groups[0].ToString();
+                    openTag = m.Groups[1].ToString();
+                    closeTag = m.Groups[2].ToString();
                 }
                 
                 //以下获取最外层的代码
                 StringBuilder strM = new StringBuilder();
                 StringBuilder strO = new StringBuilder();
-                int num=0;
+                int classNum=0;
                 if(!string.IsNullOrEmpty(tagTopNum.Text))
                 {
-                    num=Convert.ToInt32(tagTopNum.Text);
+                    classNum=Convert.ToInt32(tagTopNum.Text);
                 }
 
-                string pointedImg = ddlPointed.SelectedValue;
+                string pointedValue = ddlPointed.SelectedValue;
                 //以下是生成栏目数组
-                if (pointedImg== "888")//检查是否为当前栏目
+                if (pointedValue== "888")//检查是否为当前栏目
                 {
-                    strM.AppendLine(string.Format("<%set DataTable cdr_{0}=get_category_list({1}, {2}, {3})%>", tagMark.Text, "category_id", "channel_id", num));
+                    strM.AppendLine(string.Format("<%set DataTable cdr_{0}=get_category_list({1}, {2}, {3})%>", tagMark.Text, "category_id", "channel_id", classNum));
                 }
                 else
                 {
-                    strM.AppendLine(string.Format("<%set DataTable cdr_{0}=get_area_category_list({1}, {2}, {3})%>", tagMark.Text, "channel_id", pointedImg, num));
+                    strM.AppendLine(string.Format("<%set DataTable cdr_{0}=get_area_category_list({1}, {2}, {3})%>", tagMark.Text, "channel_id", pointedValue, classNum));
                 }
 
                 strM.AppendLine(string.Format("<%foreach(DataRow cdr in cdr_{0}.Rows)%>", tagMark.Text));
@@ -209,7 +209,7 @@ namespace ZendeLin.Web.admin.tags
                     type = type,//标签类型
                     id = Common.Utils.GetRamCode(), 
                      //标签生成函数
-                     context = reg.Replace(strM.ToString(), str1 + strO.ToString() + str2),//标签内容
+                     context = reg.Replace(strM.ToString(), openTag + strO.ToString() + closeTag),//标签内容
                     addtime = DateTime.Now,//添加时间
                     origin = tagContent.Text,
                     suborigin = tagsubContent.Text,
@@ -266,31 +266,31 @@ namespace ZendeLin.Web.admin.tags
 
                 //开始获取外层循环的div
                 Regex reg = new Regex(@"(<.[^>]*>)[\s]?#inloop[\s]?(<.[^>]*>)");
-                string str0 = string.Empty, str1 = string.Empty, str2 = string.Empty;
+                string wholeTag = string.Empty, openTag = string.Empty, closeTag = string.Empty;
                 foreach (Match m in reg.Matches(subtag_content))
                 {
-                    str0 = m.Groups[0].ToString();
-                    str1 = m.Groups[1].ToString();
-                    str2 = m.Groups[2].ToString();
+                    wholeTag = m.Groups[0].ToString();
+                    openTag = m.Groups[1].ToString();
+                    closeTag = m.Groups[2].ToString();
                 }
 
                 //以下获取最外层的代码start
                 StringBuilder strM = new StringBuilder();
                 StringBuilder strO = new StringBuilder();
-                int num = 0;
+                int classNum = 0;
                 if (!string.IsNullOrEmpty(tagTopNum.Text))
                 {
-                    num = Convert.ToInt32(tagTopNum.Text);
+                    classNum = Convert.ToInt32(tagTopNum.Text);
                 }
-                string pointedImg = ddlPointed.SelectedValue;
+                string pointedValue = ddlPointed.SelectedValue;
                 //以下是生成栏目数组
-                if (pointedImg == "888")//检查是否为当前栏目
+                if (pointedValue == "888")//检查是否为当前栏目
                 {
-                    strM.AppendLine(string.Format("<%set DataTable cdr_{0}=get_category_list({1}, {2}, {3})%>", tagMark.Text, "category_id", "channel_id", num));
+                    strM.AppendLine(string.Format("<%set DataTable cdr_{0}=get_category_list({1}, {2}, {3})%>", tagMark.Text, "category_id", "channel_id", classNum));
                 }
                 else
                 {
-                    strM.AppendLine(string.Format("<%set DataTable cdr_{0}=get_area_category_list({1}, {2}, {3})%>", tagMark.Text, "channel_id", pointedImg, num));
+                    strM.AppendLine(string.Format("<%set DataTable cdr_{0}=get_area_category_list({1}, {2}, {3})%>", tagMark.Text, "channel_id", pointedValue, classNum));
                 }
 
                 strM.AppendLine(string.Format("<%foreach(DataRow cdr in cdr_{0}.Rows)%>",tagMark.Text));
@@ -312,7 +312,7 @@ namespace ZendeLin.Web.admin.tags
                     nick = tagMark.Text,//标签调用别名
                     type = type,//标签类型
                      //标签生成函数
-                     context = reg.Replace(strM.ToString(), str1 + strO.ToString() + str2),//标签内容
+                     context = reg.Replace(strM.ToString(), openTag + strO.ToString() + closeTag),//标签内容
                     addtime = DateTime.Now,//添加时间
                     origin = tagContent.Text,
                     suborigin = tagsubContent.Text,

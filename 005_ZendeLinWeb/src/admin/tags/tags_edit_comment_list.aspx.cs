@@ -62,7 +62,7 @@ namespace ZendeLin.Web.admin.tags
             txtReply.Text = model.suborigin;
             string[] content = model.tagparameter.Split('§');
             //循环页面所有控件
-            int tag = 0;//内容计数器
+            int count = 0;//内容计数器
             int totalnum = this.Page.Controls.Count;
             for (int i = 0; i < totalnum; i++)
             {
@@ -78,19 +78,19 @@ namespace ZendeLin.Web.admin.tags
                         {
                             continue;
                         }
-                        ((TextBox)ctl).Text = content[tag]; tag++;
+                        ((TextBox)ctl).Text = content[count]; count++;
                     }
                     else if (ctl.GetType().UnderlyingSystemType.Name.Equals("DropDownList"))
                     {
-                        ((DropDownList)ctl).SelectedValue = content[tag]; tag++;
+                        ((DropDownList)ctl).SelectedValue = content[count]; count++;
                     }
                     else if (ctl.GetType().UnderlyingSystemType.Name.Equals("CheckBox"))
                     {
-                        ((CheckBox)ctl).Checked = content[tag].ToLower().Equals("true"); tag++;
+                        ((CheckBox)ctl).Checked = content[count].ToLower().Equals("true"); count++;
                     }
                     else if (ctl.GetType().UnderlyingSystemType.Name.Equals("RadioButtonList"))
                     {
-                        ((RadioButtonList)ctl).SelectedValue = content[tag]; tag++;
+                        ((RadioButtonList)ctl).SelectedValue = content[count]; count++;
                     }
                     else
                     {
@@ -184,8 +184,8 @@ namespace ZendeLin.Web.admin.tags
                 strM.AppendLine(GetRegular(tag_content));
                 strM.AppendLine("<%/foreach%>");
            
-                BLL.tag bll1 = new BLL.tag();
-                bll1.Add(new Model.tag()
+                BLL.tag tagBll = new BLL.tag();
+                tagBll.Add(new Model.tag()
                 {
                     name = "{$ltcms_" + tagName.Text + "}",//标签名称
                     nick = tagMark.Text,//标签调用别名
@@ -279,8 +279,8 @@ namespace ZendeLin.Web.admin.tags
                 strM.AppendLine(GetRegular(tag_content));
                 strM.AppendLine("<%/foreach%>");
 
-                BLL.tag bll1 = new BLL.tag();
-                if (bll1.Update(new Model.tag()
+                BLL.tag tagBll = new BLL.tag();
+                if (tagBll.Update(new Model.tag()
                 {
                     name = "{$ltcms_" + tagName.Text + "}",//标签名称
                     nick = tagMark.Text,//标签调用别名

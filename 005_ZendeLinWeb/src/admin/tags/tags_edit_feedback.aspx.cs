@@ -82,10 +82,10 @@ namespace ZendeLin.Web.admin.tags
                 prarmeter.Append(tagType.SelectedValue + "§");
 
                 string newContent = tagContent.Text;
-                StringBuilder BuId = new StringBuilder();
-                BuId.AppendLine("<%if({list[reply_content]}!=\"\")%>");
-                BuId.AppendLine(GetRegular(tagSubContent.Text));
-                BuId.AppendLine("<%/if%>");
+                StringBuilder replyBlock = new StringBuilder();
+                replyBlock.AppendLine("<%if({list[reply_content]}!=\"\")%>");
+                replyBlock.AppendLine(GetRegular(tagSubContent.Text));
+                replyBlock.AppendLine("<%/if%>");
 
                 StringBuilder jubu = new StringBuilder();
                 if (tagType.SelectedValue == "0")
@@ -98,7 +98,7 @@ namespace ZendeLin.Web.admin.tags
                     jubu.AppendLine(string.Format("<%set DataTable {0}=new ZendeLin.Web.Plugin.Feedback.feedback().get_feedback_list({1}, \"channel_id=\"+channel_id)%>", tagMark.Text, tagNum.Text));
                 }
                 jubu.AppendLine(string.Format("<%loop list {0}%>", tagMark.Text));
-                jubu.AppendLine(GetRegular(newContent).Replace("#inloop", BuId.ToString()));
+                jubu.AppendLine(GetRegular(newContent).Replace("#inloop", replyBlock.ToString()));
                 jubu.AppendLine("<%/loop%>");
 
                 BLL.tag bll = new BLL.tag();
@@ -124,10 +124,10 @@ namespace ZendeLin.Web.admin.tags
                 prarmeter.Append(tagType.SelectedValue + "§");
                 string newContent = tagContent.Text;
 
-                StringBuilder BuId = new StringBuilder();
-                BuId.AppendLine("<%if({list[reply_content]}!=\"\")%>");
-                BuId.AppendLine(GetRegular(tagSubContent.Text));
-                BuId.AppendLine("<%/if%>");
+                StringBuilder replyBlock = new StringBuilder();
+                replyBlock.AppendLine("<%if({list[reply_content]}!=\"\")%>");
+                replyBlock.AppendLine(GetRegular(tagSubContent.Text));
+                replyBlock.AppendLine("<%/if%>");
                 StringBuilder jubu = new StringBuilder();
                 if (tagType.SelectedValue == "0")
                 {
@@ -139,7 +139,7 @@ namespace ZendeLin.Web.admin.tags
                     jubu.AppendLine(string.Format("<%set DataTable {0}=new ZendeLin.Web.Plugin.Feedback.feedback().get_feedback_list({1}, \"channel_id=\"+channel_id)%>", tagMark.Text, tagNum.Text));
                 }
                 jubu.AppendLine(string.Format("<%loop list {0}%>", tagMark.Text));
-                jubu.AppendLine(GetRegular(newContent).Replace("#inloop", BuId.ToString()));
+                jubu.AppendLine(GetRegular(newContent).Replace("#inloop", replyBlock.ToString()));
                 jubu.AppendLine("<%/loop%>");
 
                 BLL.tag bll = new BLL.tag();

@@ -183,10 +183,10 @@ namespace ZendeLin.Web.admin.tags
                 regStr.AppendLine(string.Format("<%foreach(DataRow dr in searchlist.Rows)%>"));
                 regStr.AppendLine(GetRegular(content));
                 regStr.AppendLine("<%/foreach%>");
-                StringBuilder tr = new StringBuilder();
-                tr.AppendLine(string.Format("<%set DataTable searchlist=get_search_list({0}, out totalcount)%>",tagNum.Text));
-                tr.AppendLine(string.Format("<%set string pagelist=get_page_link({0}, page, totalcount, linkurl(\"search\",\"?keyword=\" + Server.UrlEncode(keyword) + \"&page=__id__\"))%>", tagNum.Text));
-                tr.AppendLine(ctext.Replace("#searchloop", regStr.ToString()));
+                StringBuilder templateBuilder = new StringBuilder();
+                templateBuilder.AppendLine(string.Format("<%set DataTable searchlist=get_search_list({0}, out totalcount)%>",tagNum.Text));
+                templateBuilder.AppendLine(string.Format("<%set string pagelist=get_page_link({0}, page, totalcount, linkurl(\"search\",\"?keyword=\" + Server.UrlEncode(keyword) + \"&page=__id__\"))%>", tagNum.Text));
+                templateBuilder.AppendLine(ctext.Replace("#searchloop", regStr.ToString()));
 
                 BLL.tag bll = new BLL.tag();
                 bll.Add(new Model.tag
@@ -194,7 +194,7 @@ namespace ZendeLin.Web.admin.tags
                     name = "{$gardevan_" + tagName.Text + "}",
                     nick = "searchlist",
                     type = type,
-                    context = tr.ToString(),
+                    context = templateBuilder.ToString(),
                     addtime = DateTime.Now,
                     id = Utils.GetRamCode(),
                     origin = tagContent.Text,
@@ -270,17 +270,17 @@ namespace ZendeLin.Web.admin.tags
                 regStr.AppendLine(string.Format("<%foreach(DataRow dr in searchlist.Rows)%>"));
                 regStr.AppendLine(GetRegular(content));
                 regStr.AppendLine("<%/foreach%>");
-                StringBuilder tr = new StringBuilder();
-                tr.AppendLine(string.Format("<%set DataTable searchlist=get_search_list({0}, out totalcount)%>",tagNum.Text));
-                tr.AppendLine(string.Format("<%set string pagelist=get_page_link({0}, page, totalcount, linkurl(\"search\",\"?keyword=\" + Server.UrlEncode(keyword) + \"&page=__id__\"))%>", tagNum.Text));
-                tr.AppendLine(ctext.Replace("#searchloop", regStr.ToString()));
+                StringBuilder templateBuilder = new StringBuilder();
+                templateBuilder.AppendLine(string.Format("<%set DataTable searchlist=get_search_list({0}, out totalcount)%>",tagNum.Text));
+                templateBuilder.AppendLine(string.Format("<%set string pagelist=get_page_link({0}, page, totalcount, linkurl(\"search\",\"?keyword=\" + Server.UrlEncode(keyword) + \"&page=__id__\"))%>", tagNum.Text));
+                templateBuilder.AppendLine(ctext.Replace("#searchloop", regStr.ToString()));
                 BLL.tag bll = new BLL.tag();
                 if (bll.Update(new Model.tag
                 {
                     name = "{$gardevan_" + tagName.Text + "}",
                     nick = "searchlist",
                     type = type,
-                    context = tr.ToString(),
+                    context = templateBuilder.ToString(),
                     addtime = DateTime.Now,
                     origin = tagContent.Text,
                     tagparameter = paraStr,

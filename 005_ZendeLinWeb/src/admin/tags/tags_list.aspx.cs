@@ -76,11 +76,11 @@ namespace ZendeLin.Web.admin.tags
         {
             BLL.channel_category bll = new BLL.channel_category();
             DataTable ds = bll.GetList(0, "", "is_default desc,sort_id asc").Tables[0];
-            string catid;
+            string channelId;
             foreach (DataRow dr in ds.Rows)
             {
-                catid = new BLL.channel().GetChannelId(Convert.ToInt32(dr["id"])).ToString(); //读取默认频道
-                ddlChannel.Items.Add(new ListItem(dr["title"].ToString(), catid));
+                channelId = new BLL.channel().GetChannelId(Convert.ToInt32(dr["id"])).ToString(); //读取默认频道
+                ddlChannel.Items.Add(new ListItem(dr["title"].ToString(), channelId));
             }
             ddlChannel.DataBind();
             //默认选择
