@@ -40,8 +40,8 @@ namespace ZendeLin.Web.evrotor
             }
             else
             {
-                ZendeLin.BLL.article_category article = new ZendeLin.BLL.article_category();
-                DataTable dt = article.GetChildList(0, 12);
+                ZendeLin.BLL.article_category category = new ZendeLin.BLL.article_category();
+                DataTable dt = category.GetChildList(0, 12);
                 ddlInternational.DataSource = dt;
                 ddlInternational.DataTextField = "title";
                 ddlInternational.DataValueField = "id";
@@ -104,8 +104,8 @@ namespace ZendeLin.Web.evrotor
             nextDropDownList.Items.Clear();
             if (ReturnSelectValue(nowDropDownList) > 0)
             {
-                ZendeLin.BLL.article_category article = new ZendeLin.BLL.article_category();
-                DataTable dt = article.GetChildList(ReturnSelectValue(nowDropDownList), 12);
+                ZendeLin.BLL.article_category category = new ZendeLin.BLL.article_category();
+                DataTable dt = category.GetChildList(ReturnSelectValue(nowDropDownList), 12);
                 nextDropDownList.DataSource = dt;
                 nextDropDownList.DataTextField = "title";
                 nextDropDownList.DataValueField = "Id";

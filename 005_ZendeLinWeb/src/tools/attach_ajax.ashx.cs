@@ -61,8 +61,8 @@ namespace ZendeLin.Web.tools
             get_attach_list(cdt, 1);
             //获取友情链接logo图片
             BasePage ipage = new BasePage();
-            DataTable cdt3 = ipage.get_plugin_method("ZendeLin.Web.Plugin.Link", "link", "get_link_list", new Object[] { 0, "" });
-            get_attach_list(cdt3, 2);
+            DataTable ldt = ipage.get_plugin_method("ZendeLin.Web.Plugin.Link", "link", "get_link_list", new Object[] { 0, "" });
+            get_attach_list(ldt, 2);
 
             //删除空目录
             string UploadPath = Utils.GetMapPath("~/upload/");
@@ -87,8 +87,8 @@ namespace ZendeLin.Web.tools
             get_attach_list(cdt, 1);
             //获取友情链接logo图片
             BasePage ipage = new BasePage();
-            DataTable cdt3 = ipage.get_plugin_method("ZendeLin.Web.Plugin.Link", "link", "get_link_list", new Object[] { 0, "" });
-            get_attach_list(cdt3, 2);
+            DataTable ldt = ipage.get_plugin_method("ZendeLin.Web.Plugin.Link", "link", "get_link_list", new Object[] { 0, "" });
+            get_attach_list(ldt, 2);
 
             BLL.article_attach patt = new BLL.article_attach();
             //获取需要删除的附件(未被引用的附件)

@@ -59,7 +59,7 @@ namespace ZendeLin.Web.admin.manager
         //绑定频道
         protected void ChannelBind()
         {
-            int roleid = GetChannelID();
+            int channelId = GetChannelID();
             string strWhere = string.Empty;
 
             if (admin_info.role_id > 1)

@@ -81,9 +81,9 @@ namespace ZendeLin.Web.admin.settings
                 XmlNode node_banner = docs.SelectSingleNode("about/banner");
                 if (node_banner.ChildNodes.Count > 0)
                 {
-                    XmlNodeList nodelist2 = node_banner.ChildNodes;
+                    XmlNodeList bannerNodes = node_banner.ChildNodes;
                     int i = 0;
-                    foreach (XmlElement describe in nodelist2)
+                    foreach (XmlElement describe in bannerNodes)
                     {
                         ddlList.Items.Add(new ListItem(describe.Attributes["name"].Value, describe.Attributes["id"].Value));
                         if (i == 0)
@@ -171,8 +171,7 @@ namespace ZendeLin.Web.admin.settings
                         {
 
                             DropDownList t = (DropDownList)c.Controls[l].Controls[1];
-                            string k = t.ID;
-                            switch (k)
+                            switch (t.ID)
                             {
                                 case "ddl_area":
                                     XmlDocument xmldoc = XmlHelper.LoadXmlDoc(path1);
