@@ -29,14 +29,14 @@ namespace ZendeLin.Common
             }
 
             //写入日志
-            String message = ($"{eventArgs.Method.DeclaringType.FullName}.{eventArgs.Method.Name} 参数：{sbPar.ToString()}");
+            String message = $"{eventArgs.Method.DeclaringType.FullName}.{eventArgs.Method.Name} 参数：{sbPar.ToString()}";
             Log.Info(message);
         }
 
         public override void OnExit(MethodExecutionArgs eventArgs)
         {
             //写入日志
-            String message = ($"{eventArgs.Method.DeclaringType.FullName}.{eventArgs.Method.Name} 返回值：{(eventArgs.ReturnValue == null ? "Null" : eventArgs.ReturnValue.ToString())}");
+            String message = $"{eventArgs.Method.DeclaringType.FullName}.{eventArgs.Method.Name} 返回值：{(eventArgs.ReturnValue == null ? "Null" : eventArgs.ReturnValue.ToString())}";
             Log.Info(message);
         }
     }
@@ -68,8 +68,8 @@ namespace ZendeLin.Common
                 }
 
                 //写入异常日志
-                String message = ($"{eventArgs.Method.DeclaringType.FullName}.{eventArgs.Method.Name} 参数：{sbPar.ToString()}");
-                Log.Error(($"{message}{ex.Message}"));
+                String message = $"{eventArgs.Method.DeclaringType.FullName}.{eventArgs.Method.Name} 参数：{sbPar.ToString()}";
+                Log.Error($"{message}{ex.Message}");
                 throw;
             }
         }
@@ -91,8 +91,8 @@ namespace ZendeLin.Common
 
         public override void OnExit(MethodExecutionArgs eventArgs)
         {
-            DateTime dt_before = System.DateTime.Now;
-            TimeSpan ts = dt_before - (DateTime)eventArgs.MethodExecutionTag;
+            DateTime dt_after = System.DateTime.Now;
+            TimeSpan ts = dt_after - (DateTime)eventArgs.MethodExecutionTag;
             //写入日志
             Log.Info(eventArgs.Method.Name + " 运行时间:" + Math.Round(ts.TotalMilliseconds, 0) + "毫秒");
         }

@@ -25,7 +25,7 @@ namespace ZendeLin.BLL
             var model = new ZendeLin.BLL.channel_category().GetModel();
             if (model != null) 
             {
-                id = new ZendeLin.BLL.channel().GetChannelId((int)model.id);
+                id = new ZendeLin.BLL.channel().GetChannelId(model.id);
             }            
             return id;
         }
@@ -121,8 +121,8 @@ namespace ZendeLin.BLL
 
             try
             {
-                XmlNodeList nodeLsit = XmlHelper.ReadNodes(path, "extconfig");
-                XmlNode model = nodeLsit.Item(0);
+                XmlNodeList nodeList = XmlHelper.ReadNodes(path, "extconfig");
+                XmlNode model = nodeList.Item(0);
                 //修改item
                
                 model.Attributes["id"].Value = siteID.ToString();

@@ -33,7 +33,7 @@ namespace ZendeLin.Web.UI
             }
             else
             {
-                Log.Error("HttpContext.Current:" + contex, new object[0]);
+                Log.Error("HttpContext.Current:" + contex);
                 return false;
             }
         }
