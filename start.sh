@@ -9,7 +9,7 @@ set -euo pipefail
 ROOT=$(cd "$(dirname "$0")" && pwd)
 PORT=${PORT:-8080}
 RUN_DIR=${RUN_DIR:-$ROOT/run}
-WEB=$ROOT/005_ZendeLinWeb/src
+WEB=$ROOT/ZendeLin.Web/src
 WWW=$RUN_DIR/www
 
 [ -n "${NO_BUILD:-}" ] || dotnet build "$ROOT/ZendeLin.sln" -nologo -v q -clp:ErrorsOnly

@@ -193,7 +193,7 @@ namespace ZendeLin.Tests
         public void Extension_settings_are_cached_until_the_file_changes_and_sites_are_added_saved_and_removed()
         {
             string file = Path.GetTempFileName();
-            File.Copy(Path.Combine(Site.Root, "005_ZendeLinWeb", "src", "xmlconfig", "ext.config"), file, true);
+            File.Copy(Path.Combine(Site.Root, "ZendeLin.Web", "src", "xmlconfig", "ext.config"), file, true);
             var ext = new Ext(file);
 
             var config = ext.loadConfig(1);

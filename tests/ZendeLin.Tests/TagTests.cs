@@ -185,7 +185,7 @@ namespace ZendeLin.Tests
             }
             finally
             {
-                File.Copy(Path.Combine(Site.Root, "005_ZendeLinWeb", "src", "templates", "default", "news_list.html"), Skin("news_list.html"), true);
+                File.Copy(Path.Combine(Site.Root, "ZendeLin.Web", "src", "templates", "default", "news_list.html"), Skin("news_list.html"), true);
             }
         }
 
