@@ -208,13 +208,14 @@ namespace ZendeLin.Tests
         {
             int cat = Category("产品分类"), other = Category("其他分类");
             Article("无地区课程", cat, 1, "sell_price", "300");
+            Article("东京课程", cat, 1, "sell_price", "500", "city", "1017");
             Article("深圳课程", cat, 1, "sell_price", "800", "city", "1008");
             Article("广州课程", cat, 1, "sell_price", "1200", "city", "1003", "start_date", "2024-03-01", "end_date", "2024-03-10");
             Article("别的课程", other, 1, "sell_price", "1");
             var b = site.Browser();
             b.Get("evrotor/product.aspx?category_id=" + cat);
-            // a course without a region shows none, not the region of the row before it
-            Assert.Equal(new[] { "广州课程|1200|中国广东省广州市|10天", "深圳课程|800|中国广东省深圳市南山区|1天", "无地区课程|300|1天" }, Rows(b.Html));
+            // a course without a region shows none, and one in another country its own whole region, not the row before it
+            Assert.Equal(new[] { "广州课程|1200|中国广东省广州市|10天", "深圳课程|800|中国广东省深圳市南山区|1天", "东京课程|500|日本东京都新宿区|1天", "无地区课程|300|1天" }, Rows(b.Html));
             Assert.Contains("<a href=\"product.aspx?category_id=" + cat + "\" class=\"check\">产品分类</a>", b.Html);
             Assert.Contains("<a href=\"product.aspx\">全部</a>", b.Html);
             Assert.Contains("<a href=\"product.aspx?category_id=" + other + "\">其他分类</a>", b.Html);

@@ -102,6 +102,7 @@ namespace ZendeLin.Web.evrotor
         private void SelectChanged(DropDownList nowDropDownList, DropDownList nextDropDownList)
         {
             nextDropDownList.Items.Clear();
+            nextDropDownList.SelectedValue = null; //放弃上次的选中值，否则绑定新项时抛出异常
             if (ReturnSelectValue(nowDropDownList) > 0)
             {
                 ZendeLin.BLL.article_category category = new ZendeLin.BLL.article_category();
